@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker attribute for Unity's inspector.
+/// </summary>
+public class ReadOnlyAttribute : PropertyAttribute
+{
+
+}
