@@ -1,0 +1,7 @@
+using Xunit;
+
+public class CoinNotationTests
+{
+    [Fact]
+    public void Placeholder() { }
+}
