@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System;//for DateTime
 using Random = UnityEngine.Random;
+using AD_Player = AD_Player_1;
 
 /// <summary>
 /// Singleton handler for the banner, interstitial and rewarded ads. The ad callbacks only bump

@@ -74,8 +74,8 @@ public class B2_30Mod_Main : GameModeBase
         if (_isEnable) {
             // Raises the re-shoot flag first so later handlers in the same flow already see it;
             // the LAST handler below clears it once the touch finishes.
-            OrderlyDelegate.AddOrderDelegate(ref this.gameFlow.deadAndMainballShoot, () => m_isDeadAndMainballReShoot = true, OrderlyDelegateType.FIRST);
-            OrderlyDelegate.AddOrderDelegate(ref this.gameFlow.deadAndMainballShoot, StartCRTdeadAndMainballShootFalse, OrderlyDelegateType.LAST);
+            OrderlyDelegate.AddOrderDelegate(ref gameFlow.deadAndMainballShoot, () => m_isDeadAndMainballReShoot = true, OrderlyDelegateType.FIRST);
+            OrderlyDelegate.AddOrderDelegate(ref gameFlow.deadAndMainballShoot, StartCRTdeadAndMainballShootFalse, OrderlyDelegateType.LAST);
             gameFlow.stagePlay += () => m_isPlaying = true;
             gameFlow.goToShop += InitStages;
             gameFlow.goToShop +=()=> ActiveManagers(false);
@@ -91,8 +91,8 @@ public class B2_30Mod_Main : GameModeBase
             // Unsubscribing a new lambda does not match the one added on enable, so the lambda
             // removals here leave their handlers registered; only the method-group removals
             // (StartCRTdeadAndMainballShootFalse, InitStages, onSceneLoaded) detach.
-            OrderlyDelegate.RemoveOrderDelegate(ref this.gameFlow.deadAndMainballShoot, StartCRTdeadAndMainballShootFalse, OrderlyDelegateType.LAST);
-            OrderlyDelegate.RemoveOrderDelegate(ref this.gameFlow.deadAndMainballShoot, () => m_isDeadAndMainballReShoot = true, OrderlyDelegateType.FIRST);
+            OrderlyDelegate.RemoveOrderDelegate(ref gameFlow.deadAndMainballShoot, StartCRTdeadAndMainballShootFalse, OrderlyDelegateType.LAST);
+            OrderlyDelegate.RemoveOrderDelegate(ref gameFlow.deadAndMainballShoot, () => m_isDeadAndMainballReShoot = true, OrderlyDelegateType.FIRST);
             gameFlow.stagePlay -= () => m_isPlaying = true;
             gameFlow.goToShop -= InitStages;
             gameFlow.goToShop -= () => ActiveManagers(false);
@@ -203,7 +203,7 @@ public class B2_30Mod_Main : GameModeBase
         gameGlobal.blockManager.ResetBlockInfo();
         // The run restarts from the stage manager's checkpoint, not from the stage reached last
         // time.
-        this.gameData.userData.curStage = this.gameGlobal.stageManager.StageCheckPoint;
+        gameData.userData.curStage = gameGlobal.stageManager.StageCheckPoint;
         // preStagePlay fires only after the checkpoint tween completes.
         gameGlobal.stageManager.GotoStageCheckPoint2()
             .setonComplete(gameFlow.preStagePlay);
@@ -262,7 +262,7 @@ public class B2_30Mod_Main : GameModeBase
             yield return null;
 
             if (gameGlobal.sceneLoadState.isDone) {
-                this.gameData.instPlayData.loading_FinalPhaseDoneTime = DateTime.Now.Ticks;
+                gameData.instPlayData.loading_FinalPhaseDoneTime = DateTime.Now.Ticks;
                 StringBuilder _strbld = new StringBuilder();
                 _strbld.AppendLine("** Scene Loading Time **");
 
@@ -302,7 +302,7 @@ public class B2_30Mod_Main : GameModeBase
 
     protected override void preAllocationScenes()
     {
-        this.gameData.instPlayData.loading_MainSceneStarted = DateTime.Now.Ticks;
+        gameData.instPlayData.loading_MainSceneStarted = DateTime.Now.Ticks;
         gameGlobal.totalLoadingProgress = 0;
 
         // Stage count plus background and shop; e.g. FinalStage 10 gives 12.
@@ -406,7 +406,7 @@ public class B2_30Mod_Main : GameModeBase
 
 
         // Added on each call, so calling this twice would scroll twice per stage.
-        this.gameFlow.nextStage += () => {
+        gameFlow.nextStage += () => {
             gameGlobal.backGround.scrollingStart(false, true);
         };
     }

@@ -168,7 +168,7 @@ public class Item : MonoBehaviour
         switch (gameData.userData.curStage)
         {
             case 6:
-                if ((gameData.userData.itemUnLock & gameData.UserData.ItemUnLock.Machine) == gameData.UserData.ItemUnLock.None)
+                if ((gameData.userData.itemUnLock & gameData.UserData.ItemUnLock.Machine) == gameData.UserData.ItemUnLock.AllLock)
                 {
                     gameGlobal.popupManager.GQueue_ShopPopUpEvent.Enqueue(new EventDelegate(() =>
                         {
@@ -177,7 +177,7 @@ public class Item : MonoBehaviour
                 }
                 break;
             case 11:
-                if ((gameData.userData.itemUnLock & gameData.UserData.ItemUnLock.Rocket) == gameData.UserData.ItemUnLock.None)
+                if ((gameData.userData.itemUnLock & gameData.UserData.ItemUnLock.Rocket) == gameData.UserData.ItemUnLock.AllLock)
                 {
                     gameGlobal.popupManager.GQueue_ShopPopUpEvent.Enqueue(new EventDelegate(() =>
                     {
@@ -187,7 +187,7 @@ public class Item : MonoBehaviour
                 }
                 break;
             case 16:
-                if ((gameData.userData.itemUnLock & gameData.UserData.ItemUnLock.Lazer) == gameData.UserData.ItemUnLock.None)
+                if ((gameData.userData.itemUnLock & gameData.UserData.ItemUnLock.Lazer) == gameData.UserData.ItemUnLock.AllLock)
                 {
                     gameGlobal.popupManager.GQueue_ShopPopUpEvent.Enqueue(new EventDelegate(() =>
                     {

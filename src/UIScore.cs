@@ -42,12 +42,12 @@ public class UIScore : MonoBehaviour {
     {
         switch (gameGlobal.gameMod.mode)
         {
-            case GameModeBase.gameMod.Single:
-                // Only Single mode writes the label; Battle leaves it unchanged.
+            case GameModeBase.gameMod.B2_30Mode:
+                // Only B2_30Mode writes the label; other modes leave it unchanged.
                 m_Label_ScoreValue.text = B2_CoinNotation.ConvetNotationChange(gameData.coinDt.getCoin.ToString("F0"));
 
                 break;
-            case GameModeBase.gameMod.Battle:
+            default:
 
                 break;
         }

@@ -14,13 +14,13 @@ public class UITimer : MonoBehaviour {
     {
         switch (gameGlobal.gameMod.mode)
         {
-            case GameModeBase.gameMod.Single:
+            case GameModeBase.gameMod.B2_30Mode:
                 m_fTime = gameConfig.rules_30Mod.timeLimit;
 
                 m_Label_TimeValue.text = string.Format("{0:D2}", (int)m_fTime);
 
                 break;
-            case GameModeBase.gameMod.Battle:
+            default:
 
                 break;
         }

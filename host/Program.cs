@@ -1,0 +1,113 @@
+// The player's part: loads "main", runs frames at 60 per second of game time, and reads typed commands
+// on standard input (the device stand-in); `show` prints the screen as text (the renderer stand-in).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static class Program
+{
+	// Frames run after each touch, release, tap half and click, so the game sees it (1/30 s).
+	public const int ReactFrames = 2;
+	public static int frame;
+
+	public static void Main()
+	{
+		Scenes.RegisterAll();
+		SceneManager.LoadScene("main");
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			line = line.Trim();
+			if (line.Length == 0 || line.StartsWith("#")) continue;
+			Console.WriteLine("> " + line);
+			if (!Run(line)) break;
+		}
+		Application.Quit();
+		Console.WriteLine("quit (saved)");
+	}
+
+	// One command; false for `quit`.
+	public static bool Run(string line)
+	{
+		string[] a = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		try
+		{
+			switch (a[0])
+			{
+				case "frames": Frames(int.Parse(a[1])); break;
+				case "seconds": Frames((int)Math.Round(F(a[1]) * 60f)); break;
+				case "touch": Input.TouchDown(F(a[1]), F(a[2])); Frames(ReactFrames); break;
+				case "move": Input.TouchMove(F(a[1]), F(a[2])); Frames(ReactFrames); break;
+				case "release": Input.TouchUp(); Frames(ReactFrames); break;
+				case "tap":
+					Input.TouchDown(F(a[1]), F(a[2]));
+					Frames(ReactFrames);
+					Input.TouchUp();
+					Frames(ReactFrames);
+					break;
+				case "click": Click(a[1], a.Length > 2 ? int.Parse(a[2]) : 1); Frames(ReactFrames); break;
+				case "show": Show(); break;
+				case "quit": return false;
+				default: Console.WriteLine("commands: frames N, seconds S, touch X Y, move X Y, release, tap X Y, click NAME [N], show, quit"); break;
+			}
+		}
+		catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
+		{
+			Console.WriteLine("bad arguments: " + line);
+		}
+		return true;
+	}
+
+	public static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++, frame++)
+			EngineLoop.Frame(1f / 60f);
+	}
+
+	static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+	public static string Path(GameObject go)
+	{
+		string p = go.name;
+		for (Transform t = go.transform.parent; t != null; t = t.parent)
+			p = t.name + "/" + p;
+		return p;
+	}
+
+	static IEnumerable<T> Sorted<T>(IEnumerable<T> items) where T : Component
+	{
+		return items.OrderBy(c => Path(c.gameObject), StringComparer.Ordinal);
+	}
+
+	// Presses the n-th (1-based) active button or toggle whose path ends with name, as NGUI's camera
+	// would; false when there is none.
+	public static bool Click(string name, int n = 1)
+	{
+		List<GameObject> hits = Sorted(Object.FindObjectsOfType<UIButton>()).Select(b => b.gameObject)
+			.Concat(Sorted(Object.FindObjectsOfType<UIToggle>()).Select(t => t.gameObject))
+			.Where(go => Path(go) == name || Path(go).EndsWith("/" + name)).Distinct().ToList();
+		if (n < 1 || n > hits.Count)
+		{
+			Console.WriteLine("click: no active button " + name + (n > 1 ? " #" + n : ""));
+			return false;
+		}
+		bool sent = UICamera.Click(hits[n - 1]);
+		Console.WriteLine("click " + Path(hits[n - 1]) + (hits.Count > 1 ? " (" + n + " of " + hits.Count + ")" : "") + (sent ? "" : ": refused"));
+		return sent;
+	}
+
+	// The screen as text: the active panels and pop-ups, then every shown label with its path.
+	public static void Show()
+	{
+		Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "--- frame {0}, {1:F2} s, loading {2:P0}, state {3}",
+			frame, Time.time, gameGlobal.totalLoadingProgress, gameGlobal.gameState));
+		foreach (UIPanel p in Sorted(Object.FindObjectsOfType<UIPanel>()))
+			Console.WriteLine("[" + Path(p.gameObject) + "]");
+		foreach (UILabel l in Sorted(Object.FindObjectsOfType<UILabel>()))
+			if (l.enabled)
+				Console.WriteLine("  " + Path(l.gameObject) + ": \"" + l.text.Replace("\n", "\\n") + "\"");
+	}
+}

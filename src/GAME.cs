@@ -1,0 +1,4 @@
+// Named by "using GAME;" lines; holds nothing they use.
+namespace GAME
+{
+}

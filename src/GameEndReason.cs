@@ -1,0 +1,5 @@
+public enum GameEndReason
+{
+	StageSuccess,
+	TimeOver,
+}

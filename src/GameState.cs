@@ -1,0 +1,7 @@
+public enum GameState
+{
+	None,
+	FirstRunOfApp,
+	TitleScreen,
+	MissionStarted,
+}

@@ -1,0 +1,4 @@
+// Named by "using Util;" lines; holds nothing they use.
+namespace Util
+{
+}

@@ -1,0 +1,8 @@
+public enum VTTweenType
+{
+	Linear,
+	OutCirc,
+	InCirc,
+	InCubic,
+	SimpleQuad,
+}
