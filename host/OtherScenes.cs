@@ -80,6 +80,7 @@ public static partial class Scenes
 		GameObject nor = ListBox(assets, "NorListBox", true, true, false);
 		Loc(nor, "unLock/explain1", "");
 		Loc(nor, "unLock/explain2", "");
+		nor.GetComponent<ShopListBoxTemplet>().unLock = Node(nor, "unLock", false);
 		GameObject special1 = ListBox(assets, "SpecialBox1", false, true, true);
 		GameObject special2 = ListBox(assets, "SpecialBox2", false, true, false);
 		GameObject inven = ListBox(assets, "InvenBox", false, false, false);
@@ -148,6 +149,7 @@ public static partial class Scenes
 	{
 		GameObject box = Node(assets, name);
 		Get<UIWidget>(box);
+		Get<ShopListBoxTemplet>(box);
 		Add<UISprite>(box, "frame1/img");
 		Loc(box, "frame1/title", "");
 		Loc(box, "frame1/text", "");

@@ -6,6 +6,7 @@ using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using Object = UnityEngine.Object;
 
 public static class Program
 {
@@ -77,9 +78,22 @@ public static class Program
 		return p;
 	}
 
+	// Hierarchy order: root name, then each level's child index.
 	static IEnumerable<T> Sorted<T>(IEnumerable<T> items) where T : Component
 	{
-		return items.OrderBy(c => Path(c.gameObject), StringComparer.Ordinal);
+		return items.OrderBy(c => Order(c.transform), StringComparer.Ordinal);
+	}
+
+	static string Order(Transform t)
+	{
+		string key = "";
+		for (; t.parent != null; t = t.parent)
+		{
+			int i = 0;
+			while (t.parent.GetChild(i) != t) i++;
+			key = "/" + i.ToString("D4") + key;
+		}
+		return t.name + key;
 	}
 
 	// Presses the n-th (1-based) active button or toggle whose path ends with name, as NGUI's camera

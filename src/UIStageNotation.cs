@@ -34,7 +34,7 @@ public class UIStageNotation : MonoBehaviour {
         };
         uiReact.goToShop += () =>
         {
-            alphaAni.GTween.enabled = false;
+            if (alphaAni.GTween != null) alphaAni.GTween.enabled = false;
             gameObject.SetActive(false);
         };
         gameFlow.nextStage += () =>

@@ -48,8 +48,8 @@ public class UIButton : MonoBehaviour
 	// Shows the sprite for the current state on the target.
 	void UpdateSprite()
 	{
+		string name = isEnabled ? normalSprite : mDisabledSprite;
 		UISprite sp = TargetSprite();
-		string name = isEnabled ? mNormalSprite : mDisabledSprite;
 		if (sp != null && !string.IsNullOrEmpty(name)) sp.spriteName = name;
 	}
 

@@ -4,5 +4,4 @@ public static class UniClipboard
 	static string s_text = "";
 
 	public static void SetText(string text) { s_text = text; }
-	public static string GetText() { return s_text; }
 }

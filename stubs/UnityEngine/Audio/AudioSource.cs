@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: AudioSource, AudioClip, AudioListener (they hold state and time playback on the unscaled clock; nothing is heard).
+// Stand-in for the Unity engine: AudioSource and AudioClip (they hold state and time playback on the unscaled clock; nothing is heard).
 using System.Collections.Generic;
 using UnityEngine.Audio;
 
@@ -8,23 +8,13 @@ namespace UnityEngine
 	{
 		[SerializeField] int m_Samples;
 		[SerializeField] int m_Frequency = 44100;
-		[SerializeField] int m_Channels = 1;
 
 		public AudioClip() { }
 		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
 		{
-			return new AudioClip { name = name, m_Samples = lengthSamples, m_Channels = channels, m_Frequency = frequency };
+			return new AudioClip { name = name, m_Samples = lengthSamples, m_Frequency = frequency };
 		}
 		public float length { get { return m_Frequency > 0 ? (float)m_Samples / m_Frequency : 0f; } }
-		public int samples { get { return m_Samples; } }
-		public int frequency { get { return m_Frequency; } }
-		public int channels { get { return m_Channels; } }
-	}
-
-	public class AudioListener : Behaviour
-	{
-		public static float volume = 1f;
-		public static bool pause;
 	}
 
 	public class AudioSource : Behaviour
@@ -35,8 +25,6 @@ namespace UnityEngine
 		public bool loop;
 		public bool mute;
 		public bool playOnAwake = true;
-		public int priority = 128;
-		public float spatialBlend;
 		public AudioMixerGroup outputAudioMixerGroup;
 
 		bool m_Playing;
@@ -98,8 +86,7 @@ namespace UnityEngine
 		{
 			if (m_Playing && m_Paused) Play();
 		}
-		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
-		public void PlayOneShot(AudioClip c, float volumeScale)
+		public void PlayOneShot(AudioClip c)
 		{
 			if (c != null && c.length > 0f) m_OneShotEnds.Add(Now + c.length / Pitch);
 		}

@@ -11,7 +11,6 @@ namespace UnityEngine
 	{
 		static readonly Dictionary<Type, FieldInfo[]> s_Fields = new Dictionary<Type, FieldInfo[]>();
 		static readonly MethodInfo s_MemberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
-		static readonly Assembly s_Stubs = typeof(Object).Assembly;
 
 		internal static Object Clone(Object original, Transform parent, bool worldStays, bool posed, Vector3 pos, Quaternion rot)
 		{
@@ -48,7 +47,6 @@ namespace UnityEngine
 			g.m_ActiveSelf = src.m_ActiveSelf;
 			g.tag = src.tag;
 			g.layer = src.layer;
-			g.hideFlags = src.hideFlags;
 			if (src.m_Transform is RectTransform) g.m_Transform.ReplaceWithRect();
 			g.m_Transform.CopyFrom(src.m_Transform);
 			map[src] = g;
@@ -64,8 +62,7 @@ namespace UnityEngine
 			return g;
 		}
 
-		// Unity's rule: public or [SerializeField], not static/readonly/const/[NonSerialized], of a serializable type. The
-		// stand-ins' own components and classes also keep their private and protected fields (not internal ones).
+		// Unity's rule: public or [SerializeField], not static/readonly/const/[NonSerialized], of a serializable type.
 		static FieldInfo[] Fields(Type type)
 		{
 			if (s_Fields.TryGetValue(type, out FieldInfo[] fs)) return fs;
@@ -73,9 +70,8 @@ namespace UnityEngine
 			for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsInitOnly || (f.Attributes & FieldAttributes.NotSerialized) != 0 || !Serializable(f.FieldType)) continue;
-					bool stub = t.Assembly == s_Stubs && !f.IsAssembly;
-					if (f.IsPublic || stub || f.IsDefined(typeof(SerializeField), true)) list.Add(f);
+					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || !Serializable(f.FieldType)) continue;
+					if (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) list.Add(f);
 				}
 			return s_Fields[type] = list.ToArray();
 		}

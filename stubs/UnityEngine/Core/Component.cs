@@ -19,7 +19,6 @@ namespace UnityEngine
 			set { if ((object)m_GameObject != null) m_GameObject.name = value; else base.name = value; }
 		}
 		public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
-		public bool CompareTag(string tag) { return m_GameObject.tag == tag; }
 
 		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }

@@ -12,7 +12,6 @@ namespace UnityEngine
 		public static float deltaTime { get { return s_InFixed ? fixedDeltaTime : s_Delta; } }
 		public static float unscaledDeltaTime { get { return s_UnscaledDelta; } }
 		public static float time { get { return (float)(s_InFixed ? s_FixedTime : s_Time); } }
-		public static float fixedTime { get { return (float)s_FixedTime; } }
 		public static float unscaledTime { get { return (float)s_Unscaled; } }
 		// The stand-in's "real" clock is its frame clock (unscaled game time), so runs repeat exactly.
 		public static float realtimeSinceStartup { get { return (float)s_Unscaled; } }

@@ -33,8 +33,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		public string tag { get; set; } = "Untagged";
 		public int layer { get; set; }
-		public Scene scene { get { return new Scene(m_Transform.root.gameObject.m_Scene); } }
-		public bool CompareTag(string tag) { return this.tag == tag; }
 
 		public bool activeSelf { get { return m_ActiveSelf; } }
 		public bool activeInHierarchy
@@ -84,13 +82,15 @@ namespace UnityEngine
 		public Component GetComponent(Type type) { foreach (Component c in m_Comps) if (type.IsInstanceOfType(c)) return c; return null; }
 		public T[] GetComponents<T>() { List<T> l = new List<T>(); foreach (Component c in m_Comps) if (c is T t) l.Add(t); return l.ToArray(); }
 
+		// As in current Unity: the calling object is always searched; a child (with its subtree) only when it is active
+		// itself, unless includeInactive.
 		public T GetComponentInChildren<T>(bool includeInactive = false)
 		{
-			if (!includeInactive && !activeInHierarchy) return default;
 			T found = GetComponent<T>();
 			if (found != null) return found;
 			foreach (Transform child in m_Transform.m_Children)
 			{
+				if (!includeInactive && !child.m_GameObject.m_ActiveSelf) continue;
 				found = child.m_GameObject.GetComponentInChildren<T>(includeInactive);
 				if (found != null) return found;
 			}
@@ -104,15 +104,15 @@ namespace UnityEngine
 		}
 		void Collect<T>(List<T> l, bool includeInactive)
 		{
-			if (!includeInactive && !activeInHierarchy) return;
 			l.AddRange(GetComponents<T>());
-			foreach (Transform child in m_Transform.m_Children) child.m_GameObject.Collect(l, includeInactive);
+			foreach (Transform child in m_Transform.m_Children)
+				if (includeInactive || child.m_GameObject.m_ActiveSelf) child.m_GameObject.Collect(l, includeInactive);
 		}
 		public T GetComponentInParent<T>()
 		{
-			if (!activeInHierarchy) return default;
 			for (Transform t = m_Transform; (object)t != null; t = t.m_Parent)
 			{
+				if (t != m_Transform && !t.m_GameObject.activeInHierarchy) continue;
 				T found = t.m_GameObject.GetComponent<T>();
 				if (found != null) return found;
 			}

@@ -24,7 +24,6 @@ namespace UnityEngine.SceneManagement
 		public bool isLoaded { get { return m_Data != null && m_Data.m_Loaded; } }
 		public int handle { get { return m_Data?.m_Handle ?? 0; } }
 		public bool IsValid() { return m_Data != null; }
-		public int rootCount { get { return SceneManager.Roots(m_Data).Count; } }
 		public GameObject[] GetRootGameObjects()
 		{
 			if (!isLoaded) throw new ArgumentException("The scene is not loaded.");
@@ -47,14 +46,10 @@ namespace UnityEngine.SceneManagement
 		static List<GameObject> s_Created;
 
 		public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-		public static event UnityAction<Scene> sceneUnloaded;
 
 		// The builder creates the scene's objects, as Unity would load them from the scene asset.
 		public static void RegisterBuilder(string sceneName, Action build) { s_Builders[sceneName] = build; }
 
-		public static int sceneCount { get { return s_Scenes.Count; } }
-		public static Scene GetActiveScene() { return new Scene(ActiveData()); }
-		public static bool SetActiveScene(Scene scene) { if (!scene.isLoaded) return false; s_Active = scene.m_Data; return true; }
 		public static Scene GetSceneByName(string name)
 		{
 			foreach (SceneData d in s_Scenes) if (d.m_Name == name) return new Scene(d);
@@ -116,7 +111,12 @@ namespace UnityEngine.SceneManagement
 			if (s_Active == null) s_Active = d;
 			foreach (GameObject go in created) go.m_Deferred = false;
 			foreach (GameObject go in created) if (Object.Alive(go) && go.activeInHierarchy) Life.WakeObject(go);
-			sceneLoaded?.Invoke(new Scene(d), mode);
+			if (sceneLoaded == null) return;
+			foreach (UnityAction<Scene, LoadSceneMode> h in sceneLoaded.GetInvocationList())
+			{
+				try { h(new Scene(d), mode); }
+				catch (Exception e) { Debug.LogException(e); }
+			}
 		}
 
 		static void Unload(SceneData d)
@@ -125,7 +125,6 @@ namespace UnityEngine.SceneManagement
 			d.m_Loaded = false;
 			s_Scenes.Remove(d);
 			if (s_Active == d) s_Active = s_Scenes.Count > 0 ? s_Scenes[0] : null;
-			sceneUnloaded?.Invoke(new Scene(d));
 		}
 
 		internal static List<GameObject> Roots(SceneData d)
@@ -179,7 +178,6 @@ namespace UnityEngine.SceneManagement
 			s_Active = s_Building = s_DontDestroy = null;
 			s_Created = null;
 			sceneLoaded = null;
-			sceneUnloaded = null;
 		}
 	}
 }

@@ -1,11 +1,9 @@
-// Stand-in for the Unity engine: AnimationCurve and Keyframe (Hermite evaluation over the keys).
+// Stand-in for the Unity engine: AnimationCurve and Keyframe (Hermite evaluation over the keys, clamped at both ends).
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
-
 	[Serializable]
 	public struct Keyframe
 	{
@@ -24,58 +22,23 @@ namespace UnityEngine
 	[Serializable]
 	public class AnimationCurve
 	{
-		[SerializeField] List<Keyframe> m_Keys = new List<Keyframe>();
-		public WrapMode preWrapMode = WrapMode.ClampForever;
-		public WrapMode postWrapMode = WrapMode.ClampForever;
+		[SerializeField] Keyframe[] m_Keys = new Keyframe[0];
 
 		public AnimationCurve() { }
 		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 
 		public Keyframe[] keys
 		{
-			get { return m_Keys.ToArray(); }
-			set { m_Keys = new List<Keyframe>(value ?? new Keyframe[0]); m_Keys.Sort((a, b) => a.time.CompareTo(b.time)); }
-		}
-		public int length { get { return m_Keys.Count; } }
-		public Keyframe this[int i] { get { return m_Keys[i]; } }
-
-		public int AddKey(float time, float value) { return AddKey(new Keyframe(time, value)); }
-		public int AddKey(Keyframe key)
-		{
-			int i = 0;
-			while (i < m_Keys.Count && m_Keys[i].time < key.time) i++;
-			if (i < m_Keys.Count && m_Keys[i].time == key.time) return -1;
-			m_Keys.Insert(i, key);
-			return i;
-		}
-		public void MoveKey(int index, Keyframe key) { m_Keys.RemoveAt(index); AddKey(key); }
-		public void RemoveKey(int index) { m_Keys.RemoveAt(index); }
-
-		public static AnimationCurve Linear(float ts, float vs, float te, float ve)
-		{
-			if (ts == te) return new AnimationCurve(new Keyframe(ts, vs));
-			float tan = (ve - vs) / (te - ts);
-			return new AnimationCurve(new Keyframe(ts, vs, 0f, tan), new Keyframe(te, ve, tan, 0f));
-		}
-		public static AnimationCurve EaseInOut(float ts, float vs, float te, float ve)
-		{
-			return new AnimationCurve(new Keyframe(ts, vs), new Keyframe(te, ve));
-		}
-		public static AnimationCurve Constant(float ts, float te, float v)
-		{
-			return new AnimationCurve(new Keyframe(ts, v), new Keyframe(te, v));
+			get { return (Keyframe[])m_Keys.Clone(); }
+			set { var l = new List<Keyframe>(value ?? new Keyframe[0]); l.Sort((a, b) => a.time.CompareTo(b.time)); m_Keys = l.ToArray(); }
 		}
 
 		public float Evaluate(float t)
 		{
-			int n = m_Keys.Count;
+			int n = m_Keys.Length;
 			if (n == 0) return 0f;
-			float t0 = m_Keys[0].time, t1 = m_Keys[n - 1].time;
-			if (n == 1) return m_Keys[0].value;
-			if (t < t0) t = Wrap(t, t0, t1, preWrapMode);
-			else if (t > t1) t = Wrap(t, t0, t1, postWrapMode);
-			if (t <= t0) return m_Keys[0].value;
-			if (t >= t1) return m_Keys[n - 1].value;
+			if (t <= m_Keys[0].time) return m_Keys[0].value;
+			if (t >= m_Keys[n - 1].time) return m_Keys[n - 1].value;
 			int i = 1;
 			while (m_Keys[i].time < t) i++;
 			Keyframe a = m_Keys[i - 1], b = m_Keys[i];
@@ -84,15 +47,6 @@ namespace UnityEngine
 			float s = (t - a.time) / dt, s2 = s * s, s3 = s2 * s;
 			return (2f * s3 - 3f * s2 + 1f) * a.value + (s3 - 2f * s2 + s) * a.outTangent * dt
 				+ (-2f * s3 + 3f * s2) * b.value + (s3 - s2) * b.inTangent * dt;
-		}
-
-		static float Wrap(float t, float t0, float t1, WrapMode mode)
-		{
-			float len = t1 - t0;
-			if (len <= 0f) return t0;
-			if (mode == WrapMode.Loop) return t0 + Mathf.Repeat(t - t0, len);
-			if (mode == WrapMode.PingPong) return t0 + Mathf.PingPong(t - t0, len);
-			return t;
 		}
 	}
 }

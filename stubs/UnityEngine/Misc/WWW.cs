@@ -8,20 +8,17 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public class WWW : CustomYieldInstruction, IDisposable
+	public class WWW : CustomYieldInstruction
 	{
-		static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+		static readonly HttpClient s_Client = new HttpClient(new HttpClientHandler { UseProxy = false }) { Timeout = TimeSpan.FromSeconds(30) };
 
 		readonly Task m_Task;
 		byte[] m_Bytes = new byte[0];
 		string m_Error;
-		Dictionary<string, string> m_ResponseHeaders = new Dictionary<string, string>();
 
-		public string url { get; private set; }
+		public string url { get; }
 
-		public WWW(string url) : this(url, (byte[])null, null) { }
-		public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-		public WWW(string url, byte[] postData) : this(url, postData, null) { }
+		public WWW(string url) : this(url, null, null) { }
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
 			this.url = url;
@@ -57,13 +54,7 @@ namespace UnityEngine
 			{
 				using (HttpResponseMessage res = await s_Client.SendAsync(req))
 				{
-					byte[] body = await res.Content.ReadAsByteArrayAsync();
-					var hs = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-					foreach (var h in res.Headers) hs[h.Key] = string.Join(", ", h.Value);
-					foreach (var h in res.Content.Headers) hs[h.Key] = string.Join(", ", h.Value);
-					hs["STATUS"] = "HTTP/1.1 " + (int)res.StatusCode + " " + res.ReasonPhrase;
-					m_ResponseHeaders = hs;
-					m_Bytes = body;
+					m_Bytes = await res.Content.ReadAsByteArrayAsync();
 					if ((int)res.StatusCode >= 400) m_Error = (int)res.StatusCode + " " + res.ReasonPhrase;
 				}
 			}
@@ -86,33 +77,17 @@ namespace UnityEngine
 		}
 
 		public bool isDone { get { return m_Task.IsCompleted; } }
-		public float progress { get { return isDone ? 1f : 0f; } }
 		public override bool keepWaiting { get { return !isDone; } }
 		public string error { get { return isDone ? m_Error : null; } }
 		public byte[] bytes { get { return isDone ? m_Bytes : new byte[0]; } }
 		public string text { get { return isDone ? Encoding.UTF8.GetString(m_Bytes) : ""; } }
-		public Dictionary<string, string> responseHeaders { get { return isDone ? m_ResponseHeaders : new Dictionary<string, string>(); } }
-		public void Dispose() { }
-
-		public static string EscapeURL(string s) { return Uri.EscapeDataString(s).Replace("%20", "+"); }
-		public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s.Replace("+", " ")); }
 	}
 
 	public class WWWForm
 	{
-		readonly StringBuilder m_Data = new StringBuilder();
-
-		public void AddField(string fieldName, string value)
-		{
-			if (m_Data.Length > 0) m_Data.Append('&');
-			m_Data.Append(WWW.EscapeURL(fieldName)).Append('=').Append(WWW.EscapeURL(value ?? ""));
-		}
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-
 		public Dictionary<string, string> headers
 		{
 			get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; }
 		}
-		public byte[] data { get { return Encoding.UTF8.GetBytes(m_Data.ToString()); } }
 	}
 }

@@ -16,8 +16,6 @@ namespace UnityEngine
 		{
 			get { Rect r = GetShape().box; return new Bounds(new Vector3(r.center.x, r.center.y, transform.position.z), new Vector3(r.width, r.height, 0f)); }
 		}
-		public bool OverlapPoint(Vector2 p) { return GetShape().Contains(p); }
-		public bool IsTouching(Collider2D other) { return Physics2D.Touching(this, other); }
 
 		internal Vector2 WorldPoint(Vector2 local)
 		{
@@ -30,7 +28,6 @@ namespace UnityEngine
 	public sealed class BoxCollider2D : Collider2D
 	{
 		public Vector2 size = Vector2.one;
-		public float edgeRadius;
 
 		internal override Shape2D GetShape()
 		{
@@ -53,32 +50,15 @@ namespace UnityEngine
 
 	public sealed class PolygonCollider2D : Collider2D
 	{
-		[SerializeField] List<Vector2[]> m_Paths = new List<Vector2[]> { new[] { new Vector2(-0.5f, -0.5f), new Vector2(0.5f, -0.5f), new Vector2(0.5f, 0.5f), new Vector2(-0.5f, 0.5f) } };
+		[SerializeField] Vector2[] m_Points = { new Vector2(-0.5f, -0.5f), new Vector2(0.5f, -0.5f), new Vector2(0.5f, 0.5f), new Vector2(-0.5f, 0.5f) };
 
-		public Vector2[] points
-		{
-			get { return m_Paths.Count > 0 ? (Vector2[])m_Paths[0].Clone() : new Vector2[0]; }
-			set { if (m_Paths.Count == 0) m_Paths.Add(null); m_Paths[0] = (Vector2[])value.Clone(); }
-		}
-		public int pathCount
-		{
-			get { return m_Paths.Count; }
-			set { while (m_Paths.Count < value) m_Paths.Add(new Vector2[0]); if (m_Paths.Count > value) m_Paths.RemoveRange(value, m_Paths.Count - value); }
-		}
-		public Vector2[] GetPath(int i) { return (Vector2[])m_Paths[i].Clone(); }
-		public void SetPath(int i, Vector2[] path) { if (i >= m_Paths.Count) pathCount = i + 1; m_Paths[i] = (Vector2[])path.Clone(); }
-		public int GetTotalPointCount() { int n = 0; foreach (var p in m_Paths) n += p.Length; return n; }
+		public Vector2[] points { get { return (Vector2[])m_Points.Clone(); } set { m_Points = (Vector2[])value.Clone(); } }
 
 		internal override Shape2D GetShape()
 		{
-			var polys = new List<Vector2[]>();
-			foreach (var path in m_Paths)
-			{
-				var w = new Vector2[path.Length];
-				for (int i = 0; i < path.Length; i++) w[i] = WorldPoint(path[i]);
-				polys.Add(w);
-			}
-			return Shape2D.Poly(polys);
+			var w = new Vector2[m_Points.Length];
+			for (int i = 0; i < w.Length; i++) w[i] = WorldPoint(m_Points[i]);
+			return Shape2D.Poly(new List<Vector2[]> { w });
 		}
 	}
 }

@@ -7,13 +7,10 @@ namespace UnityEngine
 	{
 		public Vector2 point;
 		public Vector2 normal;
-		public Vector2 centroid;
 		public float distance;
 		public float fraction;
 		public Collider2D collider;
 
-		public Rigidbody2D rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 		public static implicit operator bool(RaycastHit2D h) { return h.collider != null; }
 	}
 
@@ -22,19 +19,13 @@ namespace UnityEngine
 		public bool useTriggers;
 		public bool useLayerMask;
 		public LayerMask layerMask;
-
-		public ContactFilter2D NoFilter() { useTriggers = true; useLayerMask = false; return this; }
-		public void SetLayerMask(LayerMask mask) { layerMask = mask; useLayerMask = true; }
 	}
 
 	public static class Physics2D
 	{
-		public const int IgnoreRaycastLayer = 1 << 2;
-		public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-		public const int AllLayers = ~0;
+		const int AllLayers = ~0;
 		public static Vector2 gravity = new Vector2(0f, -9.81f);
 		public static bool queriesHitTriggers = true;
-		public static bool queriesStartInColliders = true;
 
 		internal static int s_NextId;
 		internal static readonly List<Collider2D> s_Colliders = new List<Collider2D>();
@@ -82,8 +73,6 @@ namespace UnityEngine
 			return ((long)x << 32) | (uint)y;
 		}
 
-		internal static bool Touching(Collider2D a, Collider2D b) { return s_Contacts.ContainsKey(Key(a, b)); }
-
 		static List<RaycastHit2D> Cast(Vector2 origin, Vector2 dir, float distance, int mask, bool triggers)
 		{
 			var hits = new List<RaycastHit2D>();
@@ -92,19 +81,16 @@ namespace UnityEngine
 			{
 				if (!Live(c) || (c.isTrigger && !triggers) || (mask & (1 << c.gameObject.layer)) == 0) continue;
 				Shape2D s = c.GetShape();
-				if (!queriesStartInColliders && s.Contains(origin)) continue;
 				float t = s.Ray(origin, d, out Vector2 n);
 				if (t < 0f || t > distance) continue;
 				Vector2 p = origin + d * t;
-				hits.Add(new RaycastHit2D { point = p, centroid = p, normal = n, distance = t, collider = c,
+				hits.Add(new RaycastHit2D { point = p, normal = n, distance = t, collider = c,
 					fraction = float.IsInfinity(distance) ? 0f : (distance > 0f ? t / distance : 0f) });
 			}
 			hits.Sort((x, y) => x.distance.CompareTo(y.distance));
 			return hits;
 		}
 
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) { return Raycast(origin, direction, Mathf.Infinity, DefaultRaycastLayers); }
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) { return Raycast(origin, direction, distance, DefaultRaycastLayers); }
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
 		{
 			var hits = Cast(origin, direction, distance, layerMask, queriesHitTriggers);
@@ -117,45 +103,17 @@ namespace UnityEngine
 			for (int i = 0; i < n; i++) results[i] = hits[i];
 			return n;
 		}
-		public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-		{
-			return Cast(origin, direction, distance, layerMask, queriesHitTriggers).ToArray();
-		}
-		public static int RaycastNonAlloc(Vector2 origin, Vector2 direction, RaycastHit2D[] results, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-		{
-			var hits = Cast(origin, direction, distance, layerMask, queriesHitTriggers);
-			int n = Mathf.Min(hits.Count, results.Length);
-			for (int i = 0; i < n; i++) results[i] = hits[i];
-			return n;
-		}
-		public static RaycastHit2D Linecast(Vector2 start, Vector2 end, int layerMask = DefaultRaycastLayers)
-		{
-			return Raycast(start, end - start, (end - start).magnitude, layerMask);
-		}
-		public static RaycastHit2D[] LinecastAll(Vector2 start, Vector2 end, int layerMask = DefaultRaycastLayers)
-		{
-			return RaycastAll(start, end - start, (end - start).magnitude, layerMask);
-		}
-		public static Collider2D OverlapPoint(Vector2 point, int layerMask = DefaultRaycastLayers)
-		{
-			foreach (var c in s_Colliders)
-				if (Live(c) && (layerMask & (1 << c.gameObject.layer)) != 0 && (queriesHitTriggers || !c.isTrigger) && c.OverlapPoint(point)) return c;
-			return null;
-		}
 	}
 
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public Vector3 normal;
 		public float distance;
 	}
 
 	// No 3D colliders exist in the stand-in, so 3D casts never hit.
 	public static class Physics
 	{
-		public static bool Linecast(Vector3 start, Vector3 end) { return false; }
 		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hit) { hit = new RaycastHit(); return false; }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance = Mathf.Infinity) { hit = new RaycastHit(); return false; }
 	}
 }

@@ -13,14 +13,12 @@ namespace UnityEngine
 		public float drag;
 		public float angularDrag = 0.05f;
 		public bool simulated = true;
-		public bool freezeRotation;
 		public RigidbodyType2D bodyType = RigidbodyType2D.Dynamic;
 		internal Vector2 m_Force;
 		internal float m_Torque;
 
 		public Rigidbody2D() { Physics2D.s_Bodies.Add(this); }
 
-		public Vector2 linearVelocity { get { return velocity; } set { velocity = value; } }
 		public bool isKinematic
 		{
 			get { return bodyType == RigidbodyType2D.Kinematic; }
@@ -36,10 +34,7 @@ namespace UnityEngine
 			get { return transform.eulerAngles.z; }
 			set { Vector3 e = transform.eulerAngles; transform.eulerAngles = new Vector3(e.x, e.y, value); }
 		}
-		public Vector2 worldCenterOfMass { get { return position; } }
 
-		public void MovePosition(Vector2 p) { position = p; }
-		public void MoveRotation(float angle) { rotation = angle; }
 		public void AddForce(Vector2 force) { AddForce(force, ForceMode2D.Force); }
 		public void AddForce(Vector2 force, ForceMode2D mode)
 		{
@@ -47,17 +42,12 @@ namespace UnityEngine
 			if (mode == ForceMode2D.Impulse) velocity += force / mass;
 			else m_Force += force;
 		}
-		public void AddForceAtPosition(Vector2 force, Vector2 pos) { AddForceAtPosition(force, pos, ForceMode2D.Force); }
 		public void AddForceAtPosition(Vector2 force, Vector2 pos, ForceMode2D mode)
 		{
 			AddForce(force, mode);
 			Vector2 r = pos - position;
-			AddTorque((r.x * force.y - r.y * force.x) * Mathf.Rad2Deg, mode);
-		}
-		public void AddTorque(float torque) { AddTorque(torque, ForceMode2D.Force); }
-		public void AddTorque(float torque, ForceMode2D mode)
-		{
-			if (bodyType != RigidbodyType2D.Dynamic || freezeRotation) return;
+			float torque = (r.x * force.y - r.y * force.x) * Mathf.Rad2Deg;
+			if (bodyType != RigidbodyType2D.Dynamic) return;
 			if (mode == ForceMode2D.Impulse) angularVelocity += torque / mass;
 			else m_Torque += torque;
 		}
@@ -75,7 +65,7 @@ namespace UnityEngine
 			m_Force = Vector2.zero;
 			m_Torque = 0f;
 			if (velocity != Vector2.zero) position += velocity * dt;
-			if (angularVelocity != 0f && !freezeRotation) rotation += angularVelocity * dt;
+			if (angularVelocity != 0f) rotation += angularVelocity * dt;
 		}
 	}
 }
