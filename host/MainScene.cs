@@ -47,11 +47,11 @@ public static partial class Scenes
 		GameObject bar = Node(assets, "PlayerBar");
 		bar.tag = "Player";
 		BoxCollider2D barBox = Get<BoxCollider2D>(bar);
-		barBox.size = new Vector2(6.55f, 0.5f);
+		barBox.size = new Vector2(6.55f, 0.8f);
 		barBox.isTrigger = true;
 		SpriteRenderer barSpr = Renderer(bar, "Sprite", "player_bar");
 		barSpr.drawMode = SpriteDrawMode.Sliced;
-		barSpr.size = new Vector2(6.55f, 0.5f);
+		barSpr.size = new Vector2(6.55f, 0.8f);
 		Add<InvenTory>(bar, "Inven").m_iSlot = 3;
 		Get<Player_Bar>(bar);
 		res.PL_Bar = bar;
@@ -118,7 +118,10 @@ public static partial class Scenes
 		Renderer(ball, null, "ball");
 		Rigidbody2D body = Get<Rigidbody2D>(ball);
 		body.gravityScale = 0f;
-		Get<CircleCollider2D>(ball).isTrigger = true;
+		// A 256-pixel ball sprite at 100 pixels a unit, shown at gameConfig.ball.standardScale.
+		CircleCollider2D circle = Get<CircleCollider2D>(ball);
+		circle.radius = 1.28f;
+		circle.isTrigger = true;
 		Get<Ball_physics>(ball);
 		return ball;
 	}

@@ -1,10 +1,8 @@
 // Replacement for NGUI: Localization (texts per language) and UILocalize (a label or sprite named by a key).
-using System.Collections.Generic;
 using UnityEngine;
 
 public static class Localization
 {
-	static Dictionary<string, Dictionary<string, string>> sTexts = new Dictionary<string, Dictionary<string, string>>();
 	static string sLanguage = "English";
 
 	// Changing the language re-localises every active UILocalize.
@@ -19,22 +17,10 @@ public static class Localization
 		}
 	}
 
-	// Loads one language's texts (key -> text).
-	public static void Set(string languageName, Dictionary<string, string> dictionary)
-	{
-		sTexts[languageName] = dictionary;
-	}
-
-	public static bool Exists(string key)
-	{
-		Dictionary<string, string> d;
-		return key != null && sTexts.TryGetValue(sLanguage, out d) && d.ContainsKey(key);
-	}
-
-	// The text of key in the current language; the key itself when there is none.
+	// The text of key in the current language: no language texts ship here, so the key itself.
 	public static string Get(string key)
 	{
-		return Exists(key) ? sTexts[sLanguage][key] : key;
+		return key;
 	}
 }
 

@@ -50,6 +50,12 @@ namespace UnityEngine
 			quitRequested = true;
 		}
 
+		// The stand-in's own: the device pauses (true) or resumes (false) the app; OnApplicationPause goes to all.
+		public static void Pause(bool paused)
+		{
+			Life.SendToAll("OnApplicationPause", new object[] { paused });
+		}
+
 		public static void OpenURL(string url) { Console.Out.WriteLine("OpenURL: " + url); }
 
 		internal static void Reset() { quitRequested = false; targetFrameRate = -1; }

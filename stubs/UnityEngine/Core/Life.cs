@@ -202,12 +202,12 @@ namespace UnityEngine
 			foreach (Transform t in go.m_Transform.m_Children) CollectTree(t.m_GameObject, all);
 		}
 
-		internal static void SendToAll(string message)
+		internal static void SendToAll(string message, object[] args = null)
 		{
 			foreach (GameObject go in GameObject.s_All.ToArray())
 			{
 				if (!Object.Alive(go) || !go.activeInHierarchy) continue;
-				foreach (Component c in go.m_Comps.ToArray()) if (Object.Alive(c)) Call(c, Find(c.GetType(), message, 0));
+				foreach (Component c in go.m_Comps.ToArray()) if (Object.Alive(c)) Call(c, Find(c.GetType(), message, args == null ? 0 : args.Length), args);
 			}
 		}
 
