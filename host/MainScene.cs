@@ -36,6 +36,7 @@ public static partial class Scenes
 
 		BuildUI(assets);
 		BuildPopUps(assets);
+		BuildDebugPanel(assets);
 	}
 
 	static void BuildGameRes(GameObject assets, Camera cam)
@@ -69,7 +70,7 @@ public static partial class Scenes
 		lazer.charge = Node(res.WP_LaserBeam, "charge");
 		Anim(lazer.charge, "lazer_charge_", 8, false);
 		lazer.beam = Node(res.WP_LaserBeam, "beam");
-		Anim(lazer.beam, "lazer_beam_", 4, true).GetComponent<SpriteRenderer>().drawMode = SpriteDrawMode.Tiled;
+		Anim(lazer.beam, "lazer_beam_", 4, false).GetComponent<SpriteRenderer>().drawMode = SpriteDrawMode.Tiled;
 		lazer.beamFX = Renderer(res.WP_LaserBeam, "beamFX", "lazer_fx").gameObject;
 		lazer.beamFX_plusYsize = 0.5f;
 
@@ -185,7 +186,9 @@ public static partial class Scenes
 		GameObject canon = Node(assets, "UltimateCanon");
 		Get<Rigidbody2D>(canon).gravityScale = 0f;
 		BoxCollider2D canonBox = Get<BoxCollider2D>(canon);
-		canonBox.size = new Vector2(2f, 12f);
+		// The blast rises from below the paddle (UltimateCanon.Shoot) over the whole stage: the paddle cannot move meanwhile.
+		canonBox.size = new Vector2(gameConfig.stage.wholeStageSizeX, gameConfig.stage.wholeStageSizeY);
+		canonBox.offset = new Vector2(0f, gameConfig.stage.wholeStageSizeY * 0.5f);
 		canonBox.isTrigger = true;
 		UltimateCanon uc = Get<UltimateCanon>(canon);
 		uc.canon = Node(canon, "canon");
@@ -211,13 +214,16 @@ public static partial class Scenes
 		Set(snd, "bgmHolder", Node(snd.gameObject, "bgm").transform);
 		Set(snd, "fxHolder", Node(snd.gameObject, "fx").transform);
 		Set(snd, "fxLimitHolder", Node(snd.gameObject, "fxLimit").transform);
-		// Every clip and clip list gets blank clips named after the field.
+		// Every mixer group, clip and clip list gets silent ones named after the field: music 90 s, effects 0.5 s.
 		foreach (var f in typeof(GameSound).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public))
 		{
-			if (f.FieldType == typeof(AudioClip))
-				f.SetValue(snd, new AudioClip { name = f.Name });
+			int samples = f.Name.StartsWith("bgm") ? 90 * 44100 : 22050;
+			if (f.FieldType == typeof(UnityEngine.Audio.AudioMixerGroup))
+				f.SetValue(snd, new UnityEngine.Audio.AudioMixerGroup { name = f.Name });
+			else if (f.FieldType == typeof(AudioClip))
+				f.SetValue(snd, AudioClip.Create(f.Name, samples, 1, 44100, false));
 			else if (f.FieldType == typeof(AudioClip[]))
-				f.SetValue(snd, new[] { new AudioClip { name = f.Name + "_0" }, new AudioClip { name = f.Name + "_1" } });
+				f.SetValue(snd, new[] { AudioClip.Create(f.Name + "_0", samples, 1, 44100, false), AudioClip.Create(f.Name + "_1", samples, 1, 44100, false) });
 		}
 		Set(snd, "bgmInGameRandPosition", new[] { 0f, 30f, 60f });
 	}

@@ -50,9 +50,13 @@ public static class Program
 					Frames(ReactFrames);
 					break;
 				case "click": Click(a[1], a.Length > 2 ? int.Parse(a[2]) : 1); Frames(ReactFrames); break;
+				case "slide": Slide(a[1], F(a[2])); Frames(ReactFrames); break;
+				case "drag": Drag(a[1], F(a[2]), a.Length > 3 ? F(a[3]) : 0f); Frames(ReactFrames); break;
+				case "pause": Application.Pause(true); Frames(ReactFrames); break;
+				case "resume": Application.Pause(false); Frames(ReactFrames); break;
 				case "show": Show(); break;
 				case "quit": return false;
-				default: Console.WriteLine("commands: frames N, seconds S, touch X Y, move X Y, release, tap X Y, click NAME [N], show, quit"); break;
+				default: Console.WriteLine("commands: frames N, seconds S, touch X Y, move X Y, release, tap X Y, click NAME [N], slide NAME V, drag NAME DX [DY], pause, resume, show, quit"); break;
 			}
 		}
 		catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
@@ -96,20 +100,52 @@ public static class Program
 		return t.name + key;
 	}
 
+	static bool Named(GameObject go, string name) { return Path(go) == name || Path(go).EndsWith("/" + name); }
+
 	// Presses the n-th (1-based) active button or toggle whose path ends with name, as NGUI's camera
-	// would; false when there is none.
+	// would (a UGUI Button or Toggle as its EventSystem would); false when there is none.
 	public static bool Click(string name, int n = 1)
 	{
 		List<GameObject> hits = Sorted(Object.FindObjectsOfType<UIButton>()).Select(b => b.gameObject)
 			.Concat(Sorted(Object.FindObjectsOfType<UIToggle>()).Select(t => t.gameObject))
-			.Where(go => Path(go) == name || Path(go).EndsWith("/" + name)).Distinct().ToList();
+			.Concat(Sorted(Object.FindObjectsOfType<UnityEngine.UI.Selectable>()).Where(s => !(s is UnityEngine.UI.Slider)).Select(s => s.gameObject))
+			.Where(go => Named(go, name)).Distinct().ToList();
 		if (n < 1 || n > hits.Count)
 		{
 			Console.WriteLine("click: no active button " + name + (n > 1 ? " #" + n : ""));
 			return false;
 		}
-		bool sent = UICamera.Click(hits[n - 1]);
+		bool sent = Press(hits[n - 1]);
 		Console.WriteLine("click " + Path(hits[n - 1]) + (hits.Count > 1 ? " (" + n + " of " + hits.Count + ")" : "") + (sent ? "" : ": refused"));
+		return sent;
+	}
+
+	static bool Press(GameObject go)
+	{
+		UnityEngine.UI.Button b = go.GetComponent<UnityEngine.UI.Button>();
+		UnityEngine.UI.Toggle t = go.GetComponent<UnityEngine.UI.Toggle>();
+		if (b != null && b.interactable) b.onClick.Invoke();
+		else if (t != null && t.interactable) t.isOn = !t.isOn || (t.group != null && !t.group.allowSwitchOff);
+		else return b == null && t == null && UICamera.Click(go);
+		return true;
+	}
+
+	// Drags the active UGUI slider whose path ends with name to the value.
+	public static bool Slide(string name, float value)
+	{
+		UnityEngine.UI.Slider s = Object.FindObjectsOfType<UnityEngine.UI.Slider>().FirstOrDefault(x => Named(x.gameObject, name));
+		if (s == null) { Console.WriteLine("slide: no active slider " + name); return false; }
+		s.value = value;
+		Console.WriteLine("slide " + Path(s.gameObject) + " to " + s.value.ToString(CultureInfo.InvariantCulture));
+		return true;
+	}
+
+	// Drags the active draggable object (a scroll view's content) whose path ends with name by dx, dy pixels.
+	public static bool Drag(string name, float dx, float dy)
+	{
+		UIDragScrollView d = Object.FindObjectsOfType<UIDragScrollView>().FirstOrDefault(x => Named(x.gameObject, name));
+		bool sent = d != null && UICamera.Drag(d.gameObject, new Vector2(dx, dy));
+		Console.WriteLine(d == null ? "drag: no active draggable " + name : "drag " + Path(d.gameObject) + (sent ? "" : ": refused"));
 		return sent;
 	}
 
@@ -122,6 +158,9 @@ public static class Program
 			Console.WriteLine("[" + Path(p.gameObject) + "]");
 		foreach (UILabel l in Sorted(Object.FindObjectsOfType<UILabel>()))
 			if (l.enabled)
+				Console.WriteLine("  " + Path(l.gameObject) + ": \"" + l.text.Replace("\n", "\\n") + "\"");
+		foreach (UnityEngine.UI.Text l in Sorted(Object.FindObjectsOfType<UnityEngine.UI.Text>()))
+			if (l.enabled && l.text.Length > 0)
 				Console.WriteLine("  " + Path(l.gameObject) + ": \"" + l.text.Replace("\n", "\\n") + "\"");
 	}
 }

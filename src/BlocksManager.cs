@@ -113,9 +113,10 @@ public class BlocksManager : MonoBehaviour
             }
         }
 
-        if (_isCleared && (gameGlobal.gameMod as B2_30Mod_Main).m_isPlaying)
+        if (_isCleared)
         {
             // StageManager.NextStage moves curStage on at once, so this is raised once per stage.
+            // The cannon clears stages before play starts (UltimateCanon._test).
             gameFlow.nextStage();
         }
     }
@@ -171,6 +172,16 @@ public class BlocksManager : MonoBehaviour
         if (_collision.GetComponent<Ball>() != null)
         {
             GameSound.inst.BlockHit();
+        }
+        else if (_collision.GetComponent<Weapon>() != null)
+        {
+            switch (_collision.GetComponent<Weapon>().GWeaponInfo.m_Type)
+            {
+                case Weapon.WeaponType.MINIGUN: GameSound.inst.MinigunHit(); break;
+                case Weapon.WeaponType.MACHINEGUN: GameSound.inst.RandomShotHit(); break;
+                case Weapon.WeaponType.ROCKET: GameSound.inst.MissileHit(); break;
+                case Weapon.WeaponType.LAZER: GameSound.inst.LazerHit(); break;
+            }
         }
     }
 }

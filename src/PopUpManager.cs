@@ -663,6 +663,13 @@ public class PopUpManager : MonoBehaviour
                     _closeEvent.Execute();
                 }
             }));
+            // Credits: UI_Credit.onClick_bkg undoes each step (music mute, settings reopened).
+            _Setting.Find("SET_credit").GetComponentInChildren<UIButton>().onClick.Add(new EventDelegate(() =>
+            {
+                _closeEvent.Execute();
+                GameSound.inst.bgmMuteReversal();
+                gameFlow.goToCredit();
+            }));
             shopToPlayPopUp.m_BTNWebClose.transform.Find("BTN_close").GetComponent<UIButton>().onClick.Add(new EventDelegate(() =>
             {
                 WebView.inst.OnDestroyWatchingWeb();

@@ -571,6 +571,7 @@ public class UI_Shop : MonoBehaviour
                         gameData.gameDataSaveLoad.save();
                     }
 
+                    _specialBox.buttonEventExecute = true;
                     _popUpRanItemEvent.Execute();
                     _ranRenewalItemBox.Execute();
                 });

@@ -652,7 +652,7 @@ public class WebProtocol : MonoBehaviour
         // nothing starts.
         if (crtHeartBeat == null)
         {
-            StartCoroutine(CRT_HeartBeatCall(_callTime, _userID, _env, _apiKey));
+            crtHeartBeat = StartCoroutine(CRT_HeartBeatCall(_callTime, _userID, _env, _apiKey));
             return true;
         }
         return false;

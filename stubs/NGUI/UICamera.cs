@@ -24,6 +24,24 @@ public class UICamera : MonoBehaviour
 	// receives its layer (with no UICamera in the scene any layer is received). Returns whether sent.
 	public static bool Click(GameObject go)
 	{
+		if (!Receives(go)) return false;
+		go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+		return true;
+	}
+
+	// A drag over go by delta as a finger would make it (stand-in's own): OnPress(true), OnDrag(delta),
+	// OnPress(false); refused as Click is.
+	public static bool Drag(GameObject go, Vector2 delta)
+	{
+		if (!Receives(go)) return false;
+		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnDrag", delta, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+		return true;
+	}
+
+	static bool Receives(GameObject go)
+	{
 		if (go == null || !go.activeInHierarchy) return false;
 		bool anyCamera = false, received = false;
 		foreach (UICamera uc in Object.FindObjectsOfType<UICamera>())
@@ -34,8 +52,6 @@ public class UICamera : MonoBehaviour
 		}
 		if (anyCamera && !received) return false;
 		Collider2D c = go.GetComponent<Collider2D>();
-		if (c != null && !c.enabled) return false;
-		go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
-		return true;
+		return c == null || c.enabled;
 	}
 }

@@ -1,4 +1,4 @@
-// Replacement for NGUI: UIScrollView (moved by code only; no dragging), UIDragScrollView, UIGrid and UICenterOnChild.
+// Replacement for NGUI: UIScrollView (moved by code and by drags through UICamera.Drag), UIDragScrollView, UIGrid and UICenterOnChild.
 using UnityEngine;
 
 public class UIScrollView : MonoBehaviour
@@ -14,6 +14,8 @@ public class UIScrollView : MonoBehaviour
 	bool mHasStart;
 	Vector3 mStart;
 	bool mSpringing;
+	bool mDragging;
+	bool mMoving;
 	Vector3 mSpringTarget;
 	float mStrength;
 	EventDelegate.Callback mSpringDone;
@@ -39,10 +41,27 @@ public class UIScrollView : MonoBehaviour
 	// NGUI updates the scroll bars from the content position here; the stand-in has no scroll bars.
 	public void UpdatePosition() { }
 
-	// A press stops any movement in progress, as a finger on the view would.
+	// A press stops any movement in progress, as a finger on the view would; lifting the finger after a
+	// drag lets the view glide to its centred child (onMomentumMove each frame, then onStoppedMoving).
 	public void Press(bool pressed)
 	{
-		if (pressed) mSpringing = false;
+		if (pressed) { mSpringing = false; mMoving = false; return; }
+		if (!mDragging) return;
+		mDragging = false;
+		mMoving = true;
+		UICenterOnChild c = GetComponentInChildren<UICenterOnChild>();
+		if (c != null && c.enabled) c.Recenter();
+		if (!mSpringing) { mMoving = false; if (onStoppedMoving != null) onStoppedMoving(); }
+	}
+
+	// Moves the view by a finger's delta along its axes; the first move of a press reports onDragStarted.
+	public void Drag(Vector2 delta)
+	{
+		if (!mDragging) { mDragging = true; if (onDragStarted != null) onDragStarted(); }
+		Vector3 d = delta;
+		if (movement == Movement.Horizontal) d.y = 0f;
+		if (movement == Movement.Vertical) d.x = 0f;
+		transform.localPosition += d;
 	}
 
 	// Springs the view to pos over the next frames, then calls done.
@@ -60,12 +79,27 @@ public class UIScrollView : MonoBehaviour
 		Vector3 p = Vector3.Lerp(transform.localPosition, mSpringTarget, 1f - Mathf.Exp(-mStrength * Time.unscaledDeltaTime));
 		if ((p - mSpringTarget).magnitude < 1f) { p = mSpringTarget; mSpringing = false; }
 		transform.localPosition = p;
+		if (mMoving && onMomentumMove != null) onMomentumMove();
 		if (!mSpringing && mSpringDone != null) mSpringDone();
+		if (!mSpringing && mMoving) { mMoving = false; if (onStoppedMoving != null) onStoppedMoving(); }
 	}
 }
 
-// Marks an object whose drags would move its scroll view (dragging is not simulated).
-public class UIDragScrollView : MonoBehaviour { }
+// Hands the presses and drags on its object to the scroll view above it.
+public class UIDragScrollView : MonoBehaviour
+{
+	void OnPress(bool pressed)
+	{
+		UIScrollView sv = GetComponentInParent<UIScrollView>();
+		if (sv != null) sv.Press(pressed);
+	}
+
+	void OnDrag(Vector2 delta)
+	{
+		UIScrollView sv = GetComponentInParent<UIScrollView>();
+		if (sv != null) sv.Drag(delta);
+	}
+}
 
 public class UIGrid : MonoBehaviour
 {

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: UnityEngine.UI controls (Slider, Toggle, ToggleGroup, Scrollbar): values plus listeners that fire on change.
+// Stand-in for the Unity engine: UnityEngine.UI controls (Slider, Toggle, ToggleGroup, Scrollbar, Button): values plus listeners that fire on change.
 using System;
 using UnityEngine.Events;
 
@@ -57,13 +57,32 @@ namespace UnityEngine.UI
 
 		[SerializeField] bool m_IsOn = true;
 		[SerializeField] ToggleEvent m_OnValueChanged = new ToggleEvent();
+		public ToggleGroup group;
 
 		public ToggleEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
+		// Like Unity: turning one toggle of a group on turns the others off first.
 		public bool isOn
 		{
 			get { return m_IsOn; }
-			set { if (m_IsOn == value) return; m_IsOn = value; m_OnValueChanged.Invoke(value); }
+			set
+			{
+				if (m_IsOn == value) return;
+				m_IsOn = value;
+				if (value && group != null)
+					foreach (Toggle t in Object.FindObjectsOfType<Toggle>())
+						if (t != this && t.group == group) t.isOn = false;
+				m_OnValueChanged.Invoke(value);
+			}
 		}
+	}
+
+	public class Button : Selectable
+	{
+		[Serializable] public class ButtonClickedEvent : UnityEvent { }
+
+		[SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+
+		public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
 	}
 
 	public class ToggleGroup : MonoBehaviour
