@@ -300,7 +300,7 @@ public class StageManager : MonoBehaviour
                 // completion callbacks.
                 LeanTween.cancelAll(true);
 
-                ((m_DicStages)[gameData.userData.curStage + 1]).transform.localScale = Vector3.one * gameConfig.stage.StageScaleUpRate;
+                m_DicStages[gameData.userData.curStage].nextStage.transform.localScale = Vector3.one * gameConfig.stage.StageScaleUpRate;
                 
                 if (SetonComplete != null)
                 {
