@@ -53,4 +53,29 @@ public static class Isolated
         }
         if (!done()) throw new Xunit.Sdk.XunitException("not reached in " + seconds + " s");
     }
+
+    // Plays as a player would: the paddle goes under the ball, off-centre so it bounces towards the first
+    // live block, and a lost main ball resting on the paddle is relaunched by lifting the finger; until done.
+    public static void Play(Func<bool> done, float seconds)
+    {
+        for (int i = 0; i < seconds * 60 && !done(); i++)
+        {
+            MainBall ball = UnityEngine.Object.FindObjectOfType<MainBall>();
+            System.Collections.Generic.List<B2_Block> live = gameGlobal.blockManager.GetCurrentLiveBlocks();
+            if (((B2_30Mod_Main)gameGlobal.gameMod).m_isDeadAndMainballReShoot && ball != null && !ball.GSBallInfo.m_isLive)
+            {
+                Input.TouchUp();
+                Program.Frames(3);
+                Input.TouchDown(Screen.width / 2, 900);
+            }
+            if (ball != null && ball.GSBallInfo.m_isLive && live != null)
+            {
+                float x = ball.transform.position.x;
+                float aim = Mathf.Clamp((live[0].transform.position.x - x) * 0.3f, -0.8f, 0.8f);
+                Input.TouchMove((x - aim) * gameConfig.gen.pixelsPerUnit + Screen.width / 2, 900);
+            }
+            Program.Frames(1);
+        }
+        if (!done()) throw new Xunit.Sdk.XunitException("not reached in " + seconds + " s");
+    }
 }

@@ -10,8 +10,6 @@ using Object = UnityEngine.Object;
 // setting and the shop's restart; the balls' damage is raised so the stages clear fast.
 public class StageRulesTests
 {
-	static MainBall Ball { get { return Object.FindObjectOfType<MainBall>(); } }
-
 	// A returning player (with the saved state given) and the start stage set lands in the shop and restarts
 	// there.
 	static void StartAt(int stage, float dmg, Action saved = null)
@@ -36,29 +34,6 @@ public class StageRulesTests
 		Isolated.RunUntil(() => ((B2_30Mod_Main)gameGlobal.gameMod).m_isPlaying, 1);
 	}
 
-	// The paddle goes under the ball, off-centre towards the first live target, until done.
-	static void Play(Func<bool> done, float seconds)
-	{
-		for (int i = 0; i < seconds * 60 && !done(); i++)
-		{
-			List<B2_Block> live = gameGlobal.blockManager.GetCurrentLiveBlocks();
-			// A lost main ball rests on the paddle until the finger lifts.
-			if (((B2_30Mod_Main)gameGlobal.gameMod).m_isDeadAndMainballReShoot && Ball != null && !Ball.GSBallInfo.m_isLive)
-			{
-				Input.TouchUp();
-				Program.Frames(3);
-				Input.TouchDown(Screen.width / 2, 900);
-			}
-			if (Ball != null && Ball.GSBallInfo.m_isLive && live != null)
-			{
-				float x = Ball.transform.position.x;
-				float aim = Mathf.Clamp((live[0].transform.position.x - x) * 0.3f, -0.8f, 0.8f);
-				Input.TouchMove((x - aim) * gameConfig.gen.pixelsPerUnit + Screen.width / 2, 900);
-			}
-			Program.Frames(1);
-		}
-		Assert.True(done(), "not reached in " + seconds + " s");
-	}
 
 	static UI_Shop Shop { get { return ((AppMainUI_Breaker2_NGUI)gameGlobal.gameUI).shopScript; } }
 
@@ -83,7 +58,7 @@ public class StageRulesTests
 		Assert.Equal(8, gameGlobal.blockManager.GetCurrentLiveBlocks().Count);
 
 		// Stage 5: the boss planet alone, its HP bar shown full; no new best, so no repricing.
-		Play(() => gameData.userData.curStage == 5, 25);
+		Isolated.Play(() => gameData.userData.curStage == 5, 25);
 		Boss_Block boss = (Boss_Block)gameGlobal.blockManager.GetCurrentLiveBlocks().Single();
 		Assert.True(gameGlobal.stageManager.GIsCurStageBoss);
 		Assert.Equal("planet_5", boss.name);
@@ -95,10 +70,10 @@ public class StageRulesTests
 
 		// Hits lower the bar with the boss's life; its death leads to stage 6, a new best: the box price
 		// grows again and the machine gun's unlock waits for the shop.
-		Play(() => boss.bossHpBar.value < 1f, 10);
+		Isolated.Play(() => boss.bossHpBar.value < 1f, 10);
 		Assert.Equal(boss.m_BlockInfo.m_fLife / boss.m_BlockInfo.m_fMaxLife, boss.bossHpBar.value, 4);
 		Assert.True(boss.bossHpBar.value > 0f);
-		Play(() => gameData.userData.curStage == 6, 15);
+		Isolated.Play(() => gameData.userData.curStage == 6, 15);
 		Assert.False(gameGlobal.stageManager.GIsCurStageBoss);
 		Assert.False(boss.gameObject.activeSelf);
 		Assert.Equal(6, gameData.userData.reachStage);
@@ -136,7 +111,7 @@ public class StageRulesTests
 
 		// After the last boss the loop begins: stage 1 of chapter 1 counts as stage 126, a new best, with
 		// its blocks renewed tougher than the last stage's.
-		Play(() => gameData.userData.curStage == 1, 20);
+		Isolated.Play(() => gameData.userData.curStage == 1, 20);
 		Assert.Equal(1, gameData.userData.BestLoofCount);
 		Assert.Equal(1, gameData.userData.curChapter);
 		Assert.Equal(126, gameData.userData.reachStage);
@@ -160,7 +135,7 @@ public class StageRulesTests
 	static void Chapter2()
 	{
 		StartAt(25, 1e7f, () => gameData.userData.reachStage = 25);
-		Play(() => gameData.userData.curStage == 26, 20);
+		Isolated.Play(() => gameData.userData.curStage == 26, 20);
 		Assert.Equal(2, gameData.userData.curChapter);
 		Assert.True(Shop.IsChapterTuto);
 	}

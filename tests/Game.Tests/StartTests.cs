@@ -25,23 +25,6 @@ public class GameRunTests
 		Isolated.RunUntil(() => Ball != null && gameGlobal.player.gameObject.activeSelf, 10);
 	}
 
-	// Plays as a player would: the paddle goes under the ball, off-centre so it bounces towards the
-	// first live block, until done.
-	static void Play(Func<bool> done, float seconds)
-	{
-		for (int i = 0; i < seconds * 60 && !done(); i++)
-		{
-			List<B2_Block> live = gameGlobal.blockManager.GetCurrentLiveBlocks();
-			if (Ball != null && Ball.GSBallInfo.m_isLive && live != null)
-			{
-				float x = Ball.transform.position.x;
-				float aim = Mathf.Clamp((live[0].transform.position.x - x) * 0.3f, -0.8f, 0.8f);
-				Input.TouchMove((x - aim) * gameConfig.gen.pixelsPerUnit + Screen.width / 2, 900);
-			}
-			Program.Frames(1);
-		}
-		Assert.True(done(), "not reached in " + seconds + " s");
-	}
 
 	[Fact]
 	public void FirstStartCreatesSaveWithFirstPlayDefaultsAndReachesTitle() { Isolated.Run(FirstStart); }
@@ -146,19 +129,19 @@ public class GameRunTests
 		Assert.Equal(1.5f, gameGlobal.player.transform.position.x, 2);
 
 		// A hit takes life off a block; one whose life runs out breaks and its score goes to the run's coins.
-		Play(() => blocks.Any(b => b.m_BlockInfo.m_fLife < b.m_BlockInfo.m_fMaxLife && b.m_BlockInfo.m_isLive), 10);
+		Isolated.Play(() => blocks.Any(b => b.m_BlockInfo.m_fLife < b.m_BlockInfo.m_fMaxLife && b.m_BlockInfo.m_isLive), 10);
 		B2_Block hit = blocks.First(b => b.m_BlockInfo.m_fLife < b.m_BlockInfo.m_fMaxLife);
 		Sprite[] bands = hit.m_BlockInfo.m_DmgSprite;
 		Assert.True(hit.m_BlockInfo.m_iCurSprite > 0);
 		Assert.Same(bands[Math.Min(hit.m_BlockInfo.m_iCurSprite, bands.Length - 1)], hit.GetComponent<SpriteRenderer>().sprite);
-		Play(() => blocks.Any(b => !b.m_BlockInfo.m_isLive), 10);
+		Isolated.Play(() => blocks.Any(b => !b.m_BlockInfo.m_isLive), 10);
 		Func<ulong> broken = () => (ulong)blocks.Where(b => !b.m_BlockInfo.m_isLive).Sum(b => (long)b.m_BlockInfo.m_Score);
 		Assert.Equal(broken(), (ulong)gameData.coinDt.getCoin);
 		Assert.False(blocks.First(b => !b.m_BlockInfo.m_isLive).gameObject.activeSelf);
 		Assert.Equal(gameData.coinDt.getCoin.ToString(), UI.score.m_Label_ScoreValue.text);
 
 		// The last block leads to the next stage.
-		Play(() => gameData.userData.curStage == 2, 25);
+		Isolated.Play(() => gameData.userData.curStage == 2, 25);
 		Assert.Equal(broken(), (ulong)gameData.coinDt.getCoin);
 		Assert.Equal(2, gameData.userData.reachStage);
 		Assert.Equal(8, gameGlobal.blockManager.GetCurrentLiveBlocks().Count);
@@ -193,7 +176,7 @@ public class GameRunTests
 
 		// The last 5 s are counted down on screen.
 		Input.TouchDown(Screen.width - 40, 900);
-		Play(() => Timer.m_fTime < 4.9f, 30);
+		Isolated.Play(() => Timer.m_fTime < 4.9f, 30);
 		Assert.True(UI.last5SecNotify.targetSprite.gameObject.activeSelf);
 		Assert.Same(UI.last5SecNotify.numberSprite[4], UI.last5SecNotify.targetSprite.sprite2D);
 		Assert.Matches(@"^4\.\d$", Timer.m_Label_TimeValue.text);
@@ -243,7 +226,7 @@ public class GameRunTests
 		string dir = Isolated.Boot();
 		StartStage();
 		Input.TouchDown(Screen.width / 2, 900);
-		Play(() => gameData.userData.curStage == 2, 25);
+		Isolated.Play(() => gameData.userData.curStage == 2, 25);
 		Isolated.RunUntil(() => PopUpManager.PopUpScore.activeSelf, 30);
 		Program.Run("click PopUpScore(Clone)/BTN_Close");
 		Program.Run("click BTN_Upgrade");
