@@ -94,9 +94,11 @@ public class PopupAdCreditTests
 
 	static void Credits()
 	{
+		// A player who has seen the shop before: its first entry queues no pop-up.
 		Isolated.Boot();
+		gameConfig.opt.shopEnterTotalCount = 1;
 		ToShop();
-		CloseReservation();
+		Program.Frames(120); // the shop's intro ends
 		StarBkgndScroller stars = gameGlobal.backGround;
 		float calm = stars.maxSpeedOfStars;
 

@@ -52,8 +52,8 @@ public class StageRulesTests
 
 	static void BossAndBest()
 	{
-		// A player who has reached stage 5 before.
-		StartAt(4, 10000, () => { gameData.userData.reachStage = 5; BoxPriceAtCap(); });
+		// A player who has reached stage 5 before and seen the shop (its first entry queues nothing).
+		StartAt(4, 10000, () => { gameData.userData.reachStage = 5; gameConfig.opt.shopEnterTotalCount = 1; BoxPriceAtCap(); });
 		Assert.False(gameGlobal.stageManager.GIsCurStageBoss);
 		Assert.Equal(8, gameGlobal.blockManager.GetCurrentLiveBlocks().Count);
 

@@ -48,7 +48,7 @@ namespace UnityEngine
 	{
 		public Coroutine StartCoroutine(IEnumerator routine) { return Coroutines.Start(this, routine, false); }
 		public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(this, routine, null); }
-		public void StopCoroutine(Coroutine routine) { Coroutines.Stop(this, null, routine); }
+		public void StopCoroutine(Coroutine routine) { if (routine != null) Coroutines.Stop(this, null, routine); }
 		public void StopAllCoroutines() { Coroutines.Stop(this, null, null); }
 	}
 }

@@ -72,7 +72,8 @@ namespace UnityEngine
 			Coroutine c = new Coroutine { m_Owner = owner, m_Routine = routine, m_Nested = nested };
 			s_All.Add(c);
 			Step(c);
-			return c;
+			// A routine that has already ended gives no handle (a nested one still lets its parent carry on).
+			return c.m_Done && !nested ? null : c;
 		}
 
 		// Runs the routine to its next yield; a nested routine that ends at once lets its parent carry on at once.
