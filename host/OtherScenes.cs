@@ -1,9 +1,23 @@
-// Scenes "BkgndScroller", "stage_1".."stage_125" and "Shop".
+// Scenes "dev_title" (the boot scene), "BkgndScroller", "stage_1".."stage_125" and "Shop".
 using UnityEngine;
 using UnityEngine.UI;
 
 public static partial class Scenes
 {
+	// The boot scene: dev_title with its logo, flash, loading bar and texts, going on to "main".
+	static void BuildBoot()
+	{
+		GameObject canvas = Node(null, "Canvas");
+		dev_title t = Add<dev_title>(canvas, "dev_title");
+		t.logFullBG = Add<Image>(canvas, "LogoBG");
+		t.fullWhiteFlash = Add<Image>(canvas, "WhiteFlash");
+		t.logoProgressBarBg = Add<Image>(canvas, "BarBg");
+		t.logoProgressBar = Add<Image>(canvas, "BarBg/Bar");
+		t.txtTimer = Add<Text>(canvas, "Timer");
+		t.progressData = Add<Text>(canvas, "Progress");
+		t.nextSceneName = "main";
+	}
+
 	static void BuildBkgndScroller()
 	{
 		GameObject root = Node(null, "BkgndScroller");

@@ -1,5 +1,6 @@
-// The player's part: loads "main", runs frames at 60 per second of game time, and reads typed commands
-// on standard input (the device stand-in); `show` prints the screen as text (the renderer stand-in).
+// The player's part: loads the boot scene "dev_title" (it goes on to "main"), runs frames at 60 per second
+// of game time, and reads typed commands on standard input (the device stand-in); `show` prints the screen
+// as text (the renderer stand-in).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -17,7 +18,7 @@ public static class Program
 	public static void Main()
 	{
 		Scenes.RegisterAll();
-		SceneManager.LoadScene("main");
+		SceneManager.LoadScene("dev_title");
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{

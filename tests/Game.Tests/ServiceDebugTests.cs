@@ -112,15 +112,6 @@ public class ServiceDebugTests
 		});
 	}
 
-	// The boot scene as it would be saved: dev_title with its loading bar, going on to "main".
-	static void BuildBoot()
-	{
-		dev_title t = new GameObject("dev_title").AddComponent<dev_title>();
-		t.logoProgressBarBg = new GameObject("BarBg").AddComponent<Image>();
-		t.logoProgressBar = new GameObject("Bar").AddComponent<Image>();
-		t.nextSceneName = "main";
-	}
-
 	[Fact]
 	public void BootSceneLoadsMainAndServicesReportStartSignInAndPlay() { Isolated.Run(Services); }
 
@@ -134,10 +125,11 @@ public class ServiceDebugTests
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N")));
 			Environment.SetEnvironmentVariable("GAME_RANDOM_SEED", "7");
 			Scenes.RegisterAll();
-			SceneManager.RegisterBuilder("boot", BuildBoot);
-			SceneManager.LoadScene("boot");
+			SceneManager.LoadScene("dev_title");
 			Isolated.RunUntil(() => gameGlobal.gameState == GameState.TitleScreen, 20);
 			Assert.Null(Object.FindObjectOfType<dev_title>());
+			// The boot scene stamped its first loading phase while the main scene stood loaded, not activated.
+			Assert.InRange(gameData.instPlayData.loading_FirstPhaseDoneTime, gameData.instPlayData.loading_StartedTime, gameData.instPlayData.loading_MainSceneStarted);
 			Assert.NotNull(GameObject.Find("_mobile_insight_").GetComponent<MobileInsight>());
 			Assert.Contains("[MobileInsight] session start", log.ToString());
 
@@ -152,9 +144,10 @@ public class ServiceDebugTests
 			Assert.Contains("event StageProgress GameStartStage=2", log.ToString());
 			Assert.Contains("event PlayerLevelData LvBall=21 ", log.ToString());
 			Program.Frames(180);
-			Program.Run("tap 320 900");
+			Input.TouchDown(Screen.width / 2, 900);
+			Isolated.Play(() => log.ToString().Contains("event StageProgress StageClear=2"), 30);
+			Input.TouchUp();
 			Isolated.RunUntil(() => PopUpManager.PopUpScore != null && PopUpManager.PopUpScore.activeSelf, 40);
-			Assert.Contains("event StageProgress StageClear=2", log.ToString());
 			Program.Run("click PopUpScore(Clone)/BTN_Close");
 			Assert.Contains("event StageProgress LastPlayedStage=" + gameData.userData.reachStage, log.ToString());
 		}

@@ -39,8 +39,9 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		internal bool m_Done;
+		internal float m_Progress;
 		public bool isDone { get { return m_Done; } }
-		public float progress { get { return m_Done ? 1f : 0f; } }
+		public float progress { get { return m_Done ? 1f : m_Progress; } }
 	}
 
 	public sealed class Coroutine : YieldInstruction

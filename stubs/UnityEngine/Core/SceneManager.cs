@@ -164,6 +164,8 @@ namespace UnityEngine.SceneManagement
 			while (s_Ops.Count > 0 && s_Ops[0].m_Frame < Time.frameCount && (s_Ops[0].m_Unload || !loaded))
 			{
 				Op op = s_Ops[0];
+				// A Single load first stands loaded, not yet activated (progress 0.9), for a frame.
+				if (!op.m_Unload && op.m_Mode == LoadSceneMode.Single && op.m_Async.m_Progress < 0.9f) { op.m_Async.m_Progress = 0.9f; break; }
 				s_Ops.RemoveAt(0);
 				if (op.m_Unload) { if (op.m_Scene.m_Loaded) Unload(op.m_Scene); }
 				else { Build(op.m_Scene, op.m_Mode); loaded = true; }
