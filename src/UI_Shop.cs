@@ -202,9 +202,8 @@ public class UI_Shop : MonoBehaviour
             // 5, the relative stage is 23 and it rounds up to 25.
             int SujungedReachStage = gameData.userData.reachStage - (gameData.userData.BestLoofCount * gameConfig.stage.FinalStage);
 
-            // When the stage is already an exact multiple, the modulo is 0 and a whole unit is
-            // still added. For example, 20 becomes 25, not 20.
-            int StageBossUnitCount = gameConfig.stage.StageBossUnit - SujungedReachStage % gameConfig.stage.StageBossUnit;
+            // A stage that is already an exact multiple stays as it is. For example, 20 stays 20.
+            int StageBossUnitCount = gameConfig.stage.StageBossUnit - 1 - (SujungedReachStage - 1) % gameConfig.stage.StageBossUnit;
 
             SujungedReachStage += StageBossUnitCount;
 
@@ -253,7 +252,7 @@ public class UI_Shop : MonoBehaviour
             // This is the number of chapters reached in the current loop, with checkpoints counted
             // from 1. Moving right is allowed only while curChapter is below it, so players cannot
             // skip to an unreached chapter.
-            int SujungedReachActualStage = (gameData.userData.reachStage / gameConfig.stage.CheckPointUnit) + 1 - (gameData.userData.BestLoofCount * gameConfig.stage.ChapterCount);
+            int SujungedReachActualStage = ((gameData.userData.reachStage - 1) / gameConfig.stage.CheckPointUnit) + 1 - (gameData.userData.BestLoofCount * gameConfig.stage.ChapterCount);
 
             int SujungedReachStage = gameData.userData.reachStage - (gameData.userData.BestLoofCount * gameConfig.stage.FinalStage);
 
@@ -285,7 +284,7 @@ public class UI_Shop : MonoBehaviour
             {
                 int SujungedReachStage = gameData.userData.reachStage - (gameData.userData.BestLoofCount * gameConfig.stage.FinalStage);
 
-                int StageBossUnitCount = gameConfig.stage.StageBossUnit - SujungedReachStage % gameConfig.stage.StageBossUnit;
+                int StageBossUnitCount = gameConfig.stage.StageBossUnit - 1 - (SujungedReachStage - 1) % gameConfig.stage.StageBossUnit;
 
                 SujungedReachStage += StageBossUnitCount;
 

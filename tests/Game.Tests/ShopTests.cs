@@ -238,6 +238,17 @@ public class ShopTests
         Assert.Equal("4/26/100", drag(-2800));
         Assert.Equal("3/51/55", arrow("BTN_ReStart"));
         Assert.Equal("51", GameObject.Find("Label_stage").GetComponent<UILabel>().text);
+
+        // A boss stage reached, not beaten (50): the arrows and restart stay in chapters 1-2; 51 opens chapter 3.
+        gameData.userData.reachStage = 50;
+        Assert.Equal("2/26/30", arrow("BTN_PrevChap"));
+        Assert.Equal("2/26/30", arrow("BTN_NextChap"));
+        Assert.Equal("3/26/55", drag(-1000));
+        Assert.Equal("2/26/30", arrow("BTN_ReStart"));
+        Assert.Equal("26", GameObject.Find("Label_stage").GetComponent<UILabel>().text);
+        gameData.userData.reachStage = 51;
+        Assert.Equal("3/51/55", arrow("BTN_NextChap"));
+        Assert.Equal("3/51/55", arrow("BTN_ReStart"));
         Press("PopUpCheckScroll(Clone)/frame1/BTN_Start");
         Assert.Equal(51, gameData.userData.curStage);
     }
