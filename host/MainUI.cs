@@ -242,7 +242,8 @@ public static partial class Scenes
 		}
 		foreach (string s in new[] { "SET_pushAlarm", "SET_credit", "SET_achievement", "SET_readerBoard", "SET_save", "SET_load" })
 			Loc(setting, s, s);
-		Button(setting, "SET_credit");
+		foreach (string s in new[] { "SET_credit", "SET_achievement", "SET_readerBoard" })
+			Button(setting, s);
 		GameObject language = Node(p, "frame1/Language");
 		Get<UIWidget>(language).height = 600;
 		Loc(language, "title", "");

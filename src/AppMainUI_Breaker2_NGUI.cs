@@ -150,6 +150,7 @@ public class AppMainUI_Breaker2_NGUI : GameUIBase
     void Start()
     {
         FirebaseUtil.init();
+        gameGlobal.gameCenter.login();
     }
 
     public void ChangeFontKorean()

@@ -670,6 +670,16 @@ public class PopUpManager : MonoBehaviour
                 GameSound.inst.bgmMuteReversal();
                 gameFlow.goToCredit();
             }));
+            _Setting.Find("SET_achievement").GetComponentInChildren<UIButton>().onClick.Add(new EventDelegate(() =>
+            {
+                GameSound.inst.ButtonClick();
+                gameGlobal.gameCenter.showAchievements();
+            }));
+            _Setting.Find("SET_readerBoard").GetComponentInChildren<UIButton>().onClick.Add(new EventDelegate(() =>
+            {
+                GameSound.inst.ButtonClick();
+                gameGlobal.gameCenter.showLeaderboard();
+            }));
             shopToPlayPopUp.m_BTNWebClose.transform.Find("BTN_close").GetComponent<UIButton>().onClick.Add(new EventDelegate(() =>
             {
                 WebView.inst.OnDestroyWatchingWeb();

@@ -137,6 +137,7 @@ public class ServiceDebugTests
 			Isolated.RunUntil(() => gameConfig.opt.adCase_2_MaxCycle == 2, 2);
 			Assert.Contains("[FirebaseAnalytics] event login", log.ToString());
 			Assert.Contains("user property sign_up_method=Anonymous", log.ToString());
+			Assert.Contains("[PlayGames] signed in", log.ToString());
 
 			// A run: start, stage clears (a strong ball) and the end when the score pop-up closes.
 			gameData.playerLeveldt.addBallDmgLevel(20);
@@ -150,15 +151,22 @@ public class ServiceDebugTests
 			Isolated.RunUntil(() => PopUpManager.PopUpScore != null && PopUpManager.PopUpScore.activeSelf, 40);
 			Program.Run("click PopUpScore(Clone)/BTN_Close");
 			Assert.Contains("event StageProgress LastPlayedStage=" + gameData.userData.reachStage, log.ToString());
+
+			// The settings' achievement and leaderboard rows open Play Games' UIs.
+			Program.Frames(120);
+			Program.Run("click BTN_Setting");
+			Program.Run("click SET_achievement");
+			Program.Run("click SET_readerBoard");
+			Assert.Contains("[PlayGames] achievements UI", log.ToString());
+			Assert.Contains("[PlayGames] leaderboard UI LEADERBOARD_ID", log.ToString());
 		}
 		finally
 		{
 			Console.SetOut(console);
 		}
 
-		// Play Games: sign-in, achievements once each, the best score and the boards.
+		// Play Games (signed in at the start): achievements once each and the best score.
 		GameCenter gc = gameGlobal.gameCenter;
-		gc.login();
 		Assert.True(gc.hasLogin());
 		Assert.NotNull(gc.GetUserUniqueID());
 		gc.unlockAchievement(GameCenter.Achiv.case1);
