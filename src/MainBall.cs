@@ -19,7 +19,6 @@ public class MainBall : Ball
         gameGlobal.ballManager.PushBall(BallType.Main, this);
 
         // Added here, not in OnEnable, because Dead turns the ball off.
-        gameFlow.preStagePlay += Init;
         gameFlow.stagePlay += () =>
         {
             if (m_isWaitShoot)
@@ -42,6 +41,9 @@ public class MainBall : Ball
 
     void Start()
     {
+        // Added in Start, after the paddle's Start (GameRes makes the paddle first) has added its
+        // Init, so the ball is put on the paddle where the paddle plays.
+        gameFlow.preStagePlay += Init;
         // Hidden until the first preStagePlay.
         gameObject.SetActive(false);
     }

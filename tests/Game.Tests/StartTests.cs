@@ -106,6 +106,23 @@ public class GameRunTests
 	[Fact]
 	public void FirstTouchLaunchesBallHitsAndBreaksBlocksForCoinsAndClearsTheStage() { Isolated.Run(PlayStage); }
 
+	[Fact]
+	public void ABigBallRestsOnThePaddleAndBreaksNothingBeforeTheFirstTouch() { Isolated.Run(BigBallIntro); }
+
+	// A saved ball damage level of 60 (a big, strong ball): the intro breaks nothing before the first touch.
+	static void BigBallIntro()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		File.WriteAllText(Path.Combine(dir, "gameData"), "{\"playerLeveldt\":{\"ballDmgLevel\":60}}");
+		Isolated.Boot(dir);
+		StartStage();
+		Isolated.RunUntil(() => Mode.m_isIntroEnd, 10);
+		Program.Frames(60);
+		Assert.Equal(8, gameGlobal.blockManager.GetCurrentLiveBlocks().Count);
+		Assert.False(Ball.GSBallInfo.m_isLive);
+	}
+
 	static void PlayStage()
 	{
 		Isolated.Boot();
