@@ -163,11 +163,11 @@ public class AppMain_Breaker2 : AppMain
             return;
         }
 
-        if (gameMode.gameObject.activeSelf)
+        if (!gameMode.gameObject.activeSelf)
         {
             gameMode.gameObject.SetActive(true);//for sleepTimeMode, gameObject is deactivated even 'on' is not called.
-            gameMode.restartStage();
         }
+        gameMode.restartStage();
 
     }
 

@@ -104,6 +104,20 @@ public class GameRunTests
 	}
 
 	[Fact]
+	public void ARestartWhileTheGameModeSleepsWakesItAndStartsTheStage() { Isolated.Run(RestartAsleep); }
+
+	// The game mode's object is deactivated (asleep) when the first-timer's tap restarts the game.
+	static void RestartAsleep()
+	{
+		Isolated.Boot();
+		Mode.gameObject.SetActive(false);
+		StartStage();
+		Assert.True(Mode.gameObject.activeSelf);
+		Assert.Equal(1, gameData.userData.curStage);
+		Assert.Equal(8, gameGlobal.blockManager.GetCurrentLiveBlocks().Count);
+	}
+
+	[Fact]
 	public void FirstTouchLaunchesBallHitsAndBreaksBlocksForCoinsAndClearsTheStage() { Isolated.Run(PlayStage); }
 
 	[Fact]
