@@ -290,13 +290,12 @@ public class gameData
         public int lazerLevel = 1;
 
         /// <summary>
-        /// Private fields without SerializeField are not written by JsonUtility, so these
-        /// reinforcement levels reset to 1 on every load. The same holds for the private
-        /// multipliers in ShopData.
+        /// Private, but marked SerializeField, so JsonUtility saves and loads these reinforcement
+        /// levels. The same holds for the private multipliers in ShopData.
         /// </summary>
-        int rocketReinLevel = 1;
-        int machineGunReinLevel = 1;
-        int lazerReinLevel = 1;
+        [SerializeField] int rocketReinLevel = 1;
+        [SerializeField] int machineGunReinLevel = 1;
+        [SerializeField] int lazerReinLevel = 1;
 
         public int GSRocketReinLevel { get { return rocketReinLevel; } set { rocketReinLevel = value; } }
         public int GSMachineGunReinLevel { get { return machineGunReinLevel; } set { machineGunReinLevel = value; } }
@@ -357,14 +356,14 @@ public class gameData
         public int ranItemAdverCount = 10;
         public int canonAdverCount = 10;
 
-        float dmgWeaponRocketRein = 1.0f;
-        float dmgWeaponMachineRein = 1.0f;
-        float dmgWeaponLazerRein = 1.0f;
-        float rocketShootTermRein = 1.0f;
-        float machineDurTimeRein = 1.0f;
-        float machineShotPerSecondRein = 1.0f;
-        float lazerDurTimeRein = 1.0f;
-        float lazerShotPerSecondRein = 1.0f;
+        [SerializeField] float dmgWeaponRocketRein = 1.0f;
+        [SerializeField] float dmgWeaponMachineRein = 1.0f;
+        [SerializeField] float dmgWeaponLazerRein = 1.0f;
+        [SerializeField] float rocketShootTermRein = 1.0f;
+        [SerializeField] float machineDurTimeRein = 1.0f;
+        [SerializeField] float machineShotPerSecondRein = 1.0f;
+        [SerializeField] float lazerDurTimeRein = 1.0f;
+        [SerializeField] float lazerShotPerSecondRein = 1.0f;
 
         public float GSDmgWeaponRocketRein { get { return dmgWeaponRocketRein; } set { dmgWeaponRocketRein = value; } }
         public float GSDmgWeaponMachineRein { get { return dmgWeaponMachineRein; } set { dmgWeaponMachineRein = value; } }

@@ -26,18 +26,25 @@ public class SaveLoadTests : IDisposable
         gameData.coinDt.holdingCoin = "12345";
         gameData.diaDt.freeDia = 7;
         gameConfig.gen.sndMusicVol = 0.25f;
+        // The private reinforcement level and multiplier are saved as well.
+        gameData.playerLeveldt.GSRocketReinLevel = 3;
+        gameData.shopDt.GSDmgWeaponRocketRein = 2.5f;
         gameData.gameDataSaveLoad.save();
         GameConfigSaveLoad.save();
 
         gameData.coinDt.holdingCoin = "1";
         gameData.diaDt.freeDia = 0;
         gameConfig.gen.sndMusicVol = 1f;
+        gameData.playerLeveldt.GSRocketReinLevel = 1;
+        gameData.shopDt.GSDmgWeaponRocketRein = 1f;
         gameData.gameDataSaveLoad.load();
         GameConfigSaveLoad.load();
 
         Assert.Equal("12345", gameData.coinDt.holdingCoin);
         Assert.Equal(7UL, gameData.diaDt.freeDia);
         Assert.Equal(0.25f, gameConfig.gen.sndMusicVol);
+        Assert.Equal(3, gameData.playerLeveldt.GSRocketReinLevel);
+        Assert.Equal(2.5f, gameData.shopDt.GSDmgWeaponRocketRein);
     }
 
     [Fact]
