@@ -132,7 +132,7 @@ public class WeaponManager : MonoBehaviour
     IEnumerator CRT_CreateRocket(float _totalShootTime, float _fDmg, float  _rocketShootTerm)
     {
         // The block list is taken once at the start, so blocks that die later can still be aimed
-        // at. An empty list makes the index throw.
+        // at. With no live block the list is null and the rockets fly without a target.
         List<B2_Block> _blocks = gameGlobal.blockManager.GetCurrentLiveBlocks();
         
         float _curTime = 0f;
@@ -145,7 +145,7 @@ public class WeaponManager : MonoBehaviour
             while (_curTime <= _totalShootTime )
             {
 
-                GameObject _Target = _blocks[Random.Range(0, _blocks.Count)].gameObject;
+                GameObject _Target = (_blocks != null) ? _blocks[Random.Range(0, _blocks.Count)].gameObject : null;
 
                 Vector2 _vDir;
                 if (Random.Range(0,2) == 0)
