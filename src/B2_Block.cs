@@ -99,14 +99,13 @@ public class B2_Block : MonoBehaviour
                 {
                     if (i % gameConfig.stage.StageBossUnit != 0)    // no resize boss stage.
                     {
-                        // The cast to ulong drops the fraction before the value goes back into the
-                        // double, so the score stays whole at every step.
-                        temp = (ulong)Mathf.Round((float)temp * gameConfig.stage.costMulti + gameConfig.stage.costPlus);
+                        // Rounding keeps the score whole at every step.
+                        temp = Mathf.Round((float)temp * gameConfig.stage.costMulti + gameConfig.stage.costPlus);
                     }
 
-                    // Once the float math overflows to infinity, the score is pinned at
-                    // ulong.MaxValue and the loop stops.
-                    if (temp == double.PositiveInfinity)
+                    // Once the score passes the ulong range, it is pinned at ulong.MaxValue and
+                    // the loop stops.
+                    if (temp >= ulong.MaxValue)
                     {
                         temp = ulong.MaxValue;
                         break;
@@ -122,10 +121,10 @@ public class B2_Block : MonoBehaviour
                 {
                     if (i % gameConfig.stage.StageBossUnit != 0)
                     {
-                        temp = (ulong)Mathf.Round((float)temp * gameConfig.stage.costMulti + gameConfig.stage.costPlus);
+                        temp = Mathf.Round((float)temp * gameConfig.stage.costMulti + gameConfig.stage.costPlus);
                     }
 
-                    if (temp == double.PositiveInfinity)
+                    if (temp >= ulong.MaxValue)
                     {
                         temp = ulong.MaxValue;
                         break;
@@ -136,8 +135,9 @@ public class B2_Block : MonoBehaviour
                 break;
         }
 
-        // Boss_Built keeps the starting value of 3 at every stage.
-        return (ulong)temp;
+        // Boss_Built keeps the starting value of 3 at every stage; a score past the ulong range
+        // is capped.
+        return (temp >= ulong.MaxValue) ? ulong.MaxValue : (ulong)temp;
     }
 
     protected virtual void registerGameFlowDelegator()
