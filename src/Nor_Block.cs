@@ -82,7 +82,7 @@ public class Nor_Block : B2_Block
 
         // Advances as many stages as the life has dropped past, e.g. going from 100 to 40 moves
         // from sprite 0 to sprite 2.
-        while (_mutiValue * (m_BlockInfo.m_DmgSprite.Length - m_BlockInfo.m_iCurSprite) > m_BlockInfo.m_fLife)
+        while (_mutiValue * (m_BlockInfo.m_DmgSprite.Length - m_BlockInfo.m_iCurSprite - 1) > m_BlockInfo.m_fLife)
         {
             ++m_BlockInfo.m_iCurSprite;
             // Stops at the last index so the sprite array is never read past its end.

@@ -137,6 +137,29 @@ public class GameRunTests
 		Assert.False(Ball.GSBallInfo.m_isLive);
 	}
 
+	[Fact]
+	public void ABlockShowsTheDamageSpriteOfItsLifeQuarter() { Isolated.Run(DamageBands); }
+
+	// Balls that take a fifth of a block's life a hit: four sprites, one for each quarter of life lost.
+	static void DamageBands()
+	{
+		Isolated.Boot();
+		StartStage();
+		List<B2_Block> blocks = gameGlobal.blockManager.GetCurrentLiveBlocks();
+		Input.TouchDown(Screen.width / 2, 900);
+		Program.Frames(2);
+		foreach (Ball b in gameGlobal.ballManager.GBalls.SelectMany(k => k)) b.GSBallInfo.m_fDMG = blocks[0].m_BlockInfo.m_fMaxLife * 0.2f;
+		B2_Block hit = null;
+		Func<float, float, bool> lifeIn = (lo, hi) => (hit = blocks.FirstOrDefault(b => b.m_BlockInfo.m_fLife > lo * b.m_BlockInfo.m_fMaxLife && b.m_BlockInfo.m_fLife < hi * b.m_BlockInfo.m_fMaxLife)) != null;
+		// 80 % of its life left: still the first sprite.
+		Isolated.Play(() => lifeIn(0.75f, 1f), 10);
+		Assert.Equal(0, hit.m_BlockInfo.m_iCurSprite);
+		// 40 % left: the third.
+		Isolated.Play(() => lifeIn(0.25f, 0.5f), 20);
+		Assert.Equal(2, hit.m_BlockInfo.m_iCurSprite);
+		Assert.Same(hit.m_BlockInfo.m_DmgSprite[2], hit.GetComponent<SpriteRenderer>().sprite);
+	}
+
 	static void PlayStage()
 	{
 		Isolated.Boot();
