@@ -87,6 +87,7 @@ public class UltimateCanon : Weapon {
 	IEnumerator _test() {
 		GameSound.inst.ultimateCanonStart ();
 		bool _isIngSoundCheck = false;
+		bool _isEndSoundCheck = false;
 		while (true) {
 			if (KAN2D_Canon.GIndex == colliStartIndex) {
 				m_BXC2D.enabled = true;
@@ -98,7 +99,11 @@ public class UltimateCanon : Weapon {
 				* (gameConfig.stage.FinalStage))
 			    ==
 			    gameData.userData.reachStage) {
-				GameSound.inst.ultimateCanonEnd ();
+				// The end sound starts once, while the animation plays out.
+				if(!_isEndSoundCheck){
+					GameSound.inst.ultimateCanonEnd ();
+					_isEndSoundCheck = true;
+				}
 				m_BXC2D.enabled = false;
 			} else {
 				// At repeatSectionEnd it jumps back to repeatSectionStart. The loop sound starts

@@ -192,6 +192,24 @@ public class WeaponSoundTests
     }
 
     [Fact]
+    public void ACannonFiredAtTheReachedStagePlaysItsEndSoundOnce() { Isolated.Run(CannonEnd); }
+
+    static void CannonEnd()
+    {
+        StartStage();
+        Assert.Equal(gameData.userData.reachStage, gameData.userData.curStage);
+        // The cannon's own source comes after the 32 pooled ones.
+        AudioSource src = Sources("fx")[32];
+        gameGlobal.weaponManager.CreateTypeWeapon(Item.ItemType.CANON, 1f, 0f, 0f, 0f);
+        Program.Frames(1);
+        Assert.True(src.isPlaying);
+        Assert.Equal("amgFx", src.outputAudioMixerGroup.name);
+        // The 0.5 s end sound is not started again while the animation plays out.
+        Program.Frames(32);
+        Assert.False(src.isPlaying);
+    }
+
+    [Fact]
     public void MusicFollowsTheScreenAndTheChosenBgmAndDullsOnBallLoss() { Isolated.Run(Music); }
 
     static void Music()
