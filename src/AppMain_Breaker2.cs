@@ -38,20 +38,23 @@ public class AppMain_Breaker2 : AppMain
             gameFlow.activeTitleScreen += showTitleScreen;
             gameFlow.restartGame += onRestartGame;
             gameFlow.stopGame += onStopGame;
-            gameFlow.restartGame += () => { m_BackGrounds[0].SetActive(false); };
-            gameFlow.goToCredit += () => { m_BackGrounds[0].SetActive(false); };
-            uiReact.goToShop += () => { m_BackGrounds[0].SetActive(true); };
+            gameFlow.restartGame += hideBackGround;
+            gameFlow.goToCredit += hideBackGround;
+            uiReact.goToShop += showBackGround;
         }
         else
         {
             gameFlow.activeTitleScreen -= showTitleScreen;
             gameFlow.restartGame -= onRestartGame;
             gameFlow.stopGame -= onStopGame;
-            gameFlow.restartGame -= () => { m_BackGrounds[0].SetActive(false); };
-            gameFlow.goToCredit -= () => { m_BackGrounds[0].SetActive(false); };
-            uiReact.goToShop -= () => { m_BackGrounds[0].SetActive(true); };
+            gameFlow.restartGame -= hideBackGround;
+            gameFlow.goToCredit -= hideBackGround;
+            uiReact.goToShop -= showBackGround;
         }
     }
+
+    void hideBackGround() { m_BackGrounds[0].SetActive(false); }
+    void showBackGround() { m_BackGrounds[0].SetActive(true); }
 
     public override void initOnAwake()
     {

@@ -74,36 +74,34 @@ public class B2_30Mod_Main : GameModeBase
         if (_isEnable) {
             // Raises the re-shoot flag first so later handlers in the same flow already see it;
             // the LAST handler below clears it once the touch finishes.
-            OrderlyDelegate.AddOrderDelegate(ref gameFlow.deadAndMainballShoot, () => m_isDeadAndMainballReShoot = true, OrderlyDelegateType.FIRST);
+            OrderlyDelegate.AddOrderDelegate(ref gameFlow.deadAndMainballShoot, deadAndMainballReShootOn, OrderlyDelegateType.FIRST);
             OrderlyDelegate.AddOrderDelegate(ref gameFlow.deadAndMainballShoot, StartCRTdeadAndMainballShootFalse, OrderlyDelegateType.LAST);
-            gameFlow.stagePlay += () => m_isPlaying = true;
+            gameFlow.stagePlay += playingOn;
             gameFlow.goToShop += InitStages;
-            gameFlow.goToShop +=()=> ActiveManagers(false);
-            gameFlow.onPlayerDead += () =>
-             {
-                 m_isPlaying = false;
-             };
+            gameFlow.goToShop += managersOff;
+            gameFlow.onPlayerDead += playingOff;
 
             SceneManager.sceneLoaded += onSceneLoaded;
-            gameFlow.goToCredit += () => ActiveManagers(true);
+            gameFlow.goToCredit += managersOn;
         }
         else {
-            // Unsubscribing a new lambda does not match the one added on enable, so the lambda
-            // removals here leave their handlers registered; only the method-group removals
-            // (StartCRTdeadAndMainballShootFalse, InitStages, onSceneLoaded) detach.
+            // Every handler is a method group, so each removal matches the one added on enable.
             OrderlyDelegate.RemoveOrderDelegate(ref gameFlow.deadAndMainballShoot, StartCRTdeadAndMainballShootFalse, OrderlyDelegateType.LAST);
-            OrderlyDelegate.RemoveOrderDelegate(ref gameFlow.deadAndMainballShoot, () => m_isDeadAndMainballReShoot = true, OrderlyDelegateType.FIRST);
-            gameFlow.stagePlay -= () => m_isPlaying = true;
+            OrderlyDelegate.RemoveOrderDelegate(ref gameFlow.deadAndMainballShoot, deadAndMainballReShootOn, OrderlyDelegateType.FIRST);
+            gameFlow.stagePlay -= playingOn;
             gameFlow.goToShop -= InitStages;
-            gameFlow.goToShop -= () => ActiveManagers(false);
-            gameFlow.onPlayerDead -= () =>
-            {
-                m_isPlaying = false;
-            };
+            gameFlow.goToShop -= managersOff;
+            gameFlow.onPlayerDead -= playingOff;
             SceneManager.sceneLoaded -= onSceneLoaded;
-            gameFlow.goToCredit -= () => ActiveManagers(true);
+            gameFlow.goToCredit -= managersOn;
         }
     }
+
+    void deadAndMainballReShootOn() { m_isDeadAndMainballReShoot = true; }
+    void playingOn() { m_isPlaying = true; }
+    void playingOff() { m_isPlaying = false; }
+    void managersOn() { ActiveManagers(true); }
+    void managersOff() { ActiveManagers(false); }
 
     public void StartCRTdeadAndMainballShootFalse()
     {
