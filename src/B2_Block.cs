@@ -67,9 +67,8 @@ public class B2_Block : MonoBehaviour
         // Details about collision of block.
         m_QueueCollider = new Queue<Collider2D>();
 
-        // The z value comes from world position while x and y are local, and the shake and Dead
-        // both restore to this stored point.
-        m_BlockInfo.m_vOriPos = new Vector3(this.transform.localPosition.x, this.transform.localPosition.y, this.transform.position.z);
+        // The local position, to which the shake and Dead both restore.
+        m_BlockInfo.m_vOriPos = new Vector3(this.transform.localPosition.x, this.transform.localPosition.y, this.transform.localPosition.z);
 
         registerGameFlowDelegator();
 
