@@ -1058,10 +1058,8 @@ public class UI_Shop : MonoBehaviour
         for (int i = 1; i < gameData.playerLeveldt.rocketLevel; ++i)
         {
             fTemp = gameConfig.cost.rocketReinPerLevelMu1;
-            // The cast to float narrows the running cost to single precision on every step before
-            // multiplying. Large costs lose digits here, unlike in the machine and laser formulas,
-            // which stay in double.
-            require = (float)require * fTemp + gameConfig.cost.rocketReinPerLevelPl + ((i + 1) / gameConfig.cost.rocketReinTerm * gameConfig.cost.rocketReinPerTerm);
+            // The running cost stays in double, as in the machine and laser formulas.
+            require = require * fTemp + gameConfig.cost.rocketReinPerLevelPl + ((i + 1) / gameConfig.cost.rocketReinTerm * gameConfig.cost.rocketReinPerTerm);
 
             if (require == float.PositiveInfinity)
             {
