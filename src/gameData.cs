@@ -23,7 +23,7 @@ public class gameData
     {
         public int TotalBestScore;            // 게임시작 이전 + 이번 게임 결과 비교해서 결과 저장
         public int FinalScore;                // 개별 게임 종료 시점
-        public int MinScore;                  // 매게임마다 비교
+        public int MinScore = int.MaxValue;   // 매게임마다 비교
         public int ScoreSum;                  // score 누적 합계 : 스텟갯신.
         public int AverageScore;              // 한계산식. for stat
         public float bonusTimeSum;
@@ -89,7 +89,7 @@ public class gameData
                     }
                 }
             }
-            // MinScore starts at 0 and only lowers, so it stays 0 unless a score is negative.
+            // MinScore starts above any score, so the first game sets it and later ones only lower it.
             if (CurrentScore < MinScore) MinScore = CurrentScore;
         }
 
