@@ -437,11 +437,9 @@ public class GameSound : MonoBehaviour
 
 	public void playFx( AudioClip aclip_, float pitch_, AudioMixerGroup amg2Where_ )
 	{
-		// Both this overload and play(clip, group) always route to amgFx; the group argument does
-		// not change the output.
 		AudioSource 	audSrc = getAudioSource();
 
-		audSrc.outputAudioMixerGroup	= amgFx;
+		audSrc.outputAudioMixerGroup	= amg2Where_;
 		audSrc.pitch					= pitch_;
 		audSrc.PlayOneShot( aclip_ );
 	}
@@ -470,7 +468,7 @@ public class GameSound : MonoBehaviour
 	{
 		AudioSource 	audSrc = getAudioSource();
 
-		audSrc.outputAudioMixerGroup	= amgFx;
+		audSrc.outputAudioMixerGroup	= agrp_;
 		audSrc.pitch					= 1;
 		audSrc.PlayOneShot( aclip_ );
 	}
