@@ -530,7 +530,11 @@ public class GameSound : MonoBehaviour
 
 	public void MissileFire()
 	{
-		play( mMissileFireAudioSource, missileFire, amgLowFx );
+		if (toMissileFire.isEnd( true ))
+		{
+			play( mMissileFireAudioSource, missileFire, amgLowFx );
+			toMissileFire.restart();
+		}
 
 	}
 
