@@ -263,7 +263,7 @@ public class GameSound : MonoBehaviour
 
 		stopMusic();
 
-		if ( null != bgmMenuSamp ) 
+		if ( null != bgmMenuSamp && bgmMenuSamp.Length > 0 ) 
 		{
 			if ( shopBgmIndex >= bgmMenuSamp.Length ) 
 			{
