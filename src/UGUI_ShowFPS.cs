@@ -80,8 +80,11 @@ public class UGUI_ShowFPS : MonoBehaviour
 		while(true) {
 			// build string
 			mSbFPS.Remove(0, mSbFPS.Length);
-			// If no frame was counted since the last sample, nowFrames is 0 and this divides by
-			// zero.
+			// If no frame was counted since the last sample, there is nothing to read yet.
+			if(nowFrames == 0) {
+				yield return new WaitForSeconds(frequency);
+				continue;
+			}
 			fps = accum / nowFrames;
 			mFpsSum += nowFrames;
 			++mFpsSumCnt;
@@ -91,7 +94,7 @@ public class UGUI_ShowFPS : MonoBehaviour
 				if(fps > maxFrames) {
 					maxFrames = fps;
 				}
-				else if(fps < minFrames) {
+				if(fps < minFrames) {
 					minFrames = fps;
 				}
 
