@@ -119,8 +119,10 @@ public class UIInvenTory : MonoBehaviour {
                 {
                     if (gameGlobal.keyManager.m_TouchInfo.end == false)
                     {
-                        
-                        m_InsideSlots[0].SetActive(false);
+                        for (int i = 0; i < m_InsideSlots.Length; i++)
+                        {
+                            m_InsideSlots[i].SetActive(false);
+                        }
                         m_InsideSpecialSlot.SetActive(false);
                     }
                 });
