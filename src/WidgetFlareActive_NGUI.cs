@@ -143,6 +143,7 @@ public class WidgetFlareActive_NGUI : MonoBehaviour
             if (useFlareSprite)
             {
                 flareSpr.gameObject.SetActive(true);
+                flareSpr.alpha = 1.0f;
             }
             flashSpr1.gameObject.SetActive(true);
             flashSpr1.alpha = 1.0f;
