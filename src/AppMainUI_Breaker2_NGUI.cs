@@ -48,6 +48,9 @@ public class AppMainUI_Breaker2_NGUI : GameUIBase
     public UIFont font_jp;
     public UIFont font_other;
 
+    // The handlers below are kept so OnDisable removes the same delegates that OnEnable added.
+    System.Action onFlowStagePlay, onFlowEatItem, onPreStagePlay, onTutorialStagePlay, onFlowGoToShop;
+
     void OnEnable()
     {
         // AppMain waits until gameUI is this type before it applies the language and font.
@@ -75,13 +78,13 @@ public class AppMainUI_Breaker2_NGUI : GameUIBase
         // Registered with order 3, and removal must pass the same order.
         OrderlyDelegate.AddOrderDelegate(ref gameFlow.deadAndMainballShoot, stageUi.GetComponentInChildren<UITimer>().PenaltyTime, 3);
 
-        gameFlow.stagePlay += () => {
+        gameFlow.stagePlay += onFlowStagePlay = () => {
             uiReact.stagePlay();
         };
-        gameFlow.eatItem += () => {
+        gameFlow.eatItem += onFlowEatItem = () => {
             uiReact.eatItem();
         };
-        gameFlow.preStagePlay += () =>
+        gameFlow.preStagePlay += onPreStagePlay = () =>
         {
             // The tutorial overlay appears only on the first playthrough.
             if(gameData.userData.PlayingCount == 1)
@@ -89,7 +92,7 @@ public class AppMainUI_Breaker2_NGUI : GameUIBase
                 go_Tutorial.SetActive(true);
             }
         };
-        gameFlow.stagePlay += () =>
+        gameFlow.stagePlay += onTutorialStagePlay = () =>
         {
             if (go_Tutorial.activeSelf)
             {
@@ -102,7 +105,7 @@ public class AppMainUI_Breaker2_NGUI : GameUIBase
             }
         };
         gameFlow.goToShop += onShop;
-        gameFlow.goToShop += () =>
+        gameFlow.goToShop += onFlowGoToShop = () =>
         {
             uiReact.goToShop();
         };
@@ -132,17 +135,13 @@ public class AppMainUI_Breaker2_NGUI : GameUIBase
         // Must use the same order value, 3, as AddOrderDelegate.
         OrderlyDelegate.RemoveOrderDelegate(ref gameFlow.deadAndMainballShoot, stageUi.GetComponentInChildren<UITimer>().PenaltyTime, 3);
 
-        gameFlow.stagePlay -= () => {
-            uiReact.stagePlay();
-        };
-        gameFlow.eatItem -= () => {
-            uiReact.eatItem();
-        };
+        gameFlow.stagePlay -= onFlowStagePlay;
+        gameFlow.eatItem -= onFlowEatItem;
+        gameFlow.preStagePlay -= onPreStagePlay;
+        gameFlow.stagePlay -= onTutorialStagePlay;
         
         gameFlow.goToShop -= onShop;
-        gameFlow.goToShop -= () => {
-            uiReact.goToShop();
-        };
+        gameFlow.goToShop -= onFlowGoToShop;
         gameFlow.goToCredit -= onClick_Credit;
     
     }
