@@ -990,9 +990,9 @@ public class PopUpManager : MonoBehaviour
 
     public void SetPopUpSetting()
     {
-        if (PopUpPurchaseFail.activeSelf == true)
+        if (PopUpSetting.activeSelf == true)
         {
-            PopUpPurchaseFail.SetActive(false);
+            PopUpSetting.SetActive(false);
         }
         GameSound.inst.PopupWindow();
         Transform _Setting = PopUpSetting.transform.Find("frame1").Find("Setting");
