@@ -71,9 +71,7 @@ namespace SUBDEBUG {
 				);
 			}
 
-			// The check is on tglDebugInfo while the control initialised is tglisStageSet, so the
-			// stage toggle follows the active state of the debug-info toggle.
-			if (tglDebugInfo.gameObject.activeSelf) {
+			if (tglisStageSet.gameObject.activeSelf) {
 				tglisStageSet.init(
 					gameConfig.opt.isStartStageSet,
 					(bool value_, bool needRestart_) =>
