@@ -135,7 +135,7 @@ public class ValueTween
 			case VTTweenType.SimpleQuad:
 				{
 					float x = (float)step_ / (float)(maxStep - 1);
-					calcValue = fromValue + (float)ValueLength * x;
+					calcValue = fromValue + (float)ValueLength * x * x;
 				} break;
 
 			} // end switch
