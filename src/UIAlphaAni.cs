@@ -155,8 +155,7 @@ public class UIAlphaAni : MonoBehaviour {
         tween.animationCurve = First_animationCurve;
         tween.style = UITweener.Style.Once;
 
-        // Assigning onFinished replaces the list; the loop handlers below are added to it with
-        // SetOnFinished.
+        // Assigning onFinished replaces the list; the loop handlers below are added to it.
         if (m_isTweenEndActiveFalse)
         {
             List<EventDelegate> ABCv = new List<EventDelegate>();
@@ -175,7 +174,7 @@ public class UIAlphaAni : MonoBehaviour {
         // Loop takes priority over smooth loop when both are set.
         if (m_isLoof)       // tween가 끝나고 from , > 0 으로 변경 tween 다시 재생
         {
-            tween.SetOnFinished(delegate
+            EventDelegate.Add(tween.onFinished, new EventDelegate(delegate
             {
                 if (m_sprite != null)
                 {
@@ -196,11 +195,11 @@ public class UIAlphaAni : MonoBehaviour {
                 tween.duration = m_fDuration;
                 tween.animationCurve = Loof_animationCurve;
                 tween.style = UITweener.Style.Loop;     //루프
-            });
+            }));
         }
         else if (m_isLoofSmooth)     // From , > 0  tween 반복
         {
-            tween.SetOnFinished(delegate
+            EventDelegate.Add(tween.onFinished, new EventDelegate(delegate
             {
                 if (m_sprite != null)
                 {
@@ -220,7 +219,7 @@ public class UIAlphaAni : MonoBehaviour {
                 tween.animationCurve = Loof_animationCurve;
                 tween.style = UITweener.Style.PingPong;     // tween 이 끝나면 tween정 반댛반향으로 반복됨 ex) 0>>> 1 >>> 0 >>> 1.... 이런식
                                                      
-            });
+            }));
         }
         
         return tween;
