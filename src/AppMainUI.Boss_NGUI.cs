@@ -12,6 +12,7 @@ public class SecMinus : MonoBehaviour
     EventDelegate End_tweening;
 
     TweenPosition LabelTween;
+    System.Action onGoToShop;
     void Awake()
     {
         m_LabelAlpha = m_Sprite.gameObject.GetComponent<UIAlphaAni>();
@@ -26,7 +27,14 @@ public class SecMinus : MonoBehaviour
     void Start()
     {
         OrderlyDelegate.AddOrderDelegate(ref gameFlow.deadAndMainballShoot, notifyMinusSec, 5);
-        uiReact.goToShop += () => { End_tweening.Execute(); };
+        uiReact.goToShop += onGoToShop = () => { End_tweening.Execute(); };
+    }
+
+    // Start's handlers are global, so they are removed when this object goes.
+    void OnDestroy()
+    {
+        OrderlyDelegate.RemoveOrderDelegate(ref gameFlow.deadAndMainballShoot, notifyMinusSec, 5);
+        uiReact.goToShop -= onGoToShop;
     }
 
     void notifyMinusSec()
