@@ -55,7 +55,7 @@ public class UGUI_MoveSelf : MonoBehaviour
 	public void moveForward()
 	{
 		movedDirection = 1;
-		transform.DOMove(localPosition ? pivotTo.localPosition : pivotTo.position, duration, false)
+		(localPosition ? transform.DOLocalMove(pivotTo.localPosition, duration, false) : transform.DOMove(pivotTo.position, duration, false))
 				.SetEase(tweenEase)
 				.OnComplete(movingForwardFinished);
 	}
@@ -63,7 +63,7 @@ public class UGUI_MoveSelf : MonoBehaviour
 	public void moveBackward()
 	{
 		movedDirection = 0;
-		transform.DOMove(localPosition ? pivotFrom.localPosition : pivotFrom.position, duration, false)
+		(localPosition ? transform.DOLocalMove(pivotFrom.localPosition, duration, false) : transform.DOMove(pivotFrom.position, duration, false))
 				.SetEase(tweenEase)
 				.OnComplete(movingBackwardFinished);
 	}

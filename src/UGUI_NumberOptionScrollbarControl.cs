@@ -98,8 +98,8 @@ public class UGUI_NumberOptionScrollbarControl : MonoBehaviour
 
 	public void setValue(float num_)
 	{
-		if(num_ == 0) {
-			sbMain.value = num_;
+		if(num_ == minValue) {
+			sbMain.value = 0;
 		}
 		else {
 			// Inverse of the mapping above: min 2, max 12 and num_ 7 give 0.5.

@@ -90,8 +90,8 @@ public class UGUI_NumberOptionSliderControl : MonoBehaviour
 
 	public void manualSetValue(float num_)
 	{
-		if(num_ == 0) {
-			sbMain.value = num_;
+		if(num_ == minValue) {
+			sbMain.value = 0;
 		}
 		else {
 			// For example, min 0, max 100 and num_ 25 put the handle at 0.25.

@@ -40,6 +40,9 @@ public class UIObjectAlphaAnimate_UGUI : MonoBehaviour {
 	void OnEnable ()
 	{
 		findMyComponent();
+		if(mCanvasGroup == null) {
+			return;
+		}
 
 		// Set now so the object shows the starting alpha during the delay.
 		mCanvasGroup.alpha = m_fFirst_AlphaFrom;
@@ -52,6 +55,12 @@ public class UIObjectAlphaAnimate_UGUI : MonoBehaviour {
 		});
 	}
 
+
+	void OnDisable()
+	{
+		// The fades, the looping ones too, stop with the object; OnEnable starts them again.
+		LeanTween.cancel(gameObject);
+	}
 
 	void doFirstTweening()
 	{

@@ -173,6 +173,19 @@ namespace DG.Tweening
 				};
 			});
 		}
+
+		public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+		{
+			return DOTween.AddTweener(target, duration, () =>
+			{
+				Vector3 from = target.localPosition;
+				return r =>
+				{
+					Vector3 p = Vector3.LerpUnclamped(from, endValue, r);
+					target.localPosition = snapping ? new Vector3(Mathf.Round(p.x), Mathf.Round(p.y), Mathf.Round(p.z)) : p;
+				};
+			});
+		}
 	}
 
 	public static class TweenSettingsExtensions

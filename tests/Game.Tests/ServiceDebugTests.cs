@@ -239,4 +239,74 @@ public class ServiceDebugTests
 		Application.Pause(true);
 		Assert.Equal(mask, NguiCamera.eventReceiverMask.value);
 	}
+
+	[Fact]
+	public void DebugPanelControlsMoveInTheirParentMapZeroAndStopTheirFades() { Isolated.Run(DebugControls); }
+
+	static void DebugControls()
+	{
+		Isolated.Boot();
+		gameData.userData.PlayingCount = 1;
+		GameObject canvas = GameObject.Find("DebugCanvas");
+		Transform panel = canvas.transform.Find("DebugPanel");
+		UGUI_MoveSelf mover = panel.GetComponent<UGUI_MoveSelf>();
+		// A mover set to local positions, in a canvas away from the world's origin, slides in and out within it.
+		mover.localPosition = true;
+		canvas.transform.position = new Vector3(3f, 4f, 0f);
+		OpenPanel();
+		Assert.Equal(mover.pivotTo.localPosition, panel.localPosition);
+		Click("BTN_Debug");
+		Program.Frames(30);
+		Assert.Equal(mover.pivotFrom.localPosition, panel.localPosition);
+
+		// Number options over -10..10: the value 0 puts the bar and the slider at their middle.
+		GameObject sbo = Scenes.Node(canvas, "NUM_Scroll");
+		Scrollbar sb = Scenes.Add<Scrollbar>(sbo, "Scrollbar");
+		Scenes.Add<Text>(sbo, "txt_value");
+		UGUI_NumberOptionScrollbarControl sbc = Scenes.Get<UGUI_NumberOptionScrollbarControl>(sbo);
+		sb.onValueChanged.AddListener(v => sbc.scrollbar_valueChanged_byUI());
+		sbc.minValue = -10f;
+		sbc.maxValue = 10f;
+		sbc.setValue(10f);
+		sbc.setValue(0f);
+		Assert.Equal(new[] { 0.5f, 0f }, new[] { sb.value, sbc.currentValue });
+		GameObject sdo = Scenes.Node(canvas, "NUM_Slider");
+		Slider sd = Scenes.Add<Slider>(sdo, "Slider");
+		Scenes.Add<Text>(sdo, "TXT_SliderValue");
+		UGUI_NumberOptionSliderControl sdc = Scenes.Get<UGUI_NumberOptionSliderControl>(sdo);
+		sd.onValueChanged.AddListener(sdc.onValueChanged);
+		sdc.manualSetup(-10f, 10f, 5f);
+		sdc.manualSetValue(10f);
+		sdc.manualSetValue(0f);
+		Assert.Equal(new[] { 0.5f, 0f }, new[] { sd.value, sdc.currentValue });
+
+		// A fade without its CanvasGroup switches itself off quietly.
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try { Assert.False(Scenes.Get<UIObjectAlphaAnimate_UGUI>(Scenes.Node(canvas, "NoGroup")).enabled); }
+		finally { Console.SetOut(console); }
+		Assert.DoesNotContain("Exception", log.ToString());
+
+		// A looping fade stops while its object is off and starts over when it is on again.
+		GameObject fo = Scenes.Node(canvas, "Fade", false);
+		CanvasGroup group = Scenes.Get<CanvasGroup>(fo);
+		UIObjectAlphaAnimate_UGUI fade = Scenes.Get<UIObjectAlphaAnimate_UGUI>(fo);
+		fade.m_fFirst_Duration = 0.2f;
+		fade.m_fFirst_AlphaTo = 1f;
+		fade.m_isLoof = true;
+		fade.m_fDuration = 1f;
+		fade.m_fAlphaFrom = 1f;
+		for (int i = 0; i < 2; i++)
+		{
+			fo.SetActive(true);
+			Program.Frames(40);
+			Assert.True(group.alpha < 1f);
+			fo.SetActive(false);
+			float alpha = group.alpha;
+			Program.Frames(20);
+			Assert.Equal(alpha, group.alpha);
+			Assert.False(LeanTween.isTweening(fo));
+		}
+	}
 }
