@@ -37,6 +37,8 @@ public class Fx_Sprite : MonoBehaviour
 
     void OnDisable()
     {
+        // A tween left from this use must not end the object in its next use from the pool.
+        LeanTween.cancel(gameObject);
     }
 
     void OnEnable()

@@ -15,12 +15,23 @@ public class ScaleRepeat : MonoBehaviour
 	// Use this for initialization
 	void Start ()
     {
+        // From MinScale up to MaxScale over fUpTime, back down over fDownTime, and again.
+        transform.localScale = UnityEngine.Vector3.one * MinScale;
+        scaleUp();
 	}
 	
 	// Update is called once per frame
 	void Update ()
     {
-        // Picks a new random scale every frame; the tween fields above are not read here.
-        transform.localScale = UnityEngine.Vector3.one * UnityEngine.Random.Range(0.8f, 1.4f);
+    }
+
+    void scaleUp()
+    {
+        LeanTween.scale(gameObject, UnityEngine.Vector3.one * MaxScale, fUpTime).setEase(type).setOnComplete(scaleDown);
+    }
+
+    void scaleDown()
+    {
+        LeanTween.scale(gameObject, UnityEngine.Vector3.one * MinScale, fDownTime).setEase(type).setOnComplete(scaleUp);
     }
 }

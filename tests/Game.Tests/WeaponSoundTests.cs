@@ -280,4 +280,45 @@ public class WeaponSoundTests
         Program.Run("click SET_bgmSND");
         Assert.False(Sources("bgm")[0].mute);
     }
+
+    [Fact]
+    public void PooledFadingEffectsAndScalePulsesKeepToTheirOwnTimes() { Isolated.Run(EffectTweens); }
+
+    static void EffectTweens()
+    {
+        Isolated.Boot();
+        // A pooled hit effect whose animation (2 s) ends it before its fade (3 s) does; then it is used again.
+        GameObject prefab = Scenes.Node(null, "Fx_Fade", false);
+        Scenes.Anim(prefab, "fx_fade_", 6, false).framerate = 3;
+        Fx_Sprite fx = Scenes.Get<Fx_Sprite>(prefab);
+        fx.m_fMinSize = fx.m_fMaxSize = 1f;
+        fx.useObjectPool = fx.useAlpha = true;
+        fx.m_fAlphaFrom = 1f;
+        fx.m_fLifeCycle = 3f;
+        GameObject first = gameGlobal.objectPool.getObject(prefab, Vector3.zero, true);
+        Isolated.RunUntil(() => !first.activeSelf, 3);
+        Program.Frames(30);
+        Assert.Same(first, gameGlobal.objectPool.getObject(prefab, Vector3.zero, true));
+        // The first use's fade would have ended at 3 s; the second use lives its own 2 s.
+        Program.Frames(60);
+        Assert.True(first.activeSelf);
+        Isolated.RunUntil(() => !first.activeSelf, 2);
+
+        // A pulse between 1 and 2: up in 0.5 s, down in 1 s, and again.
+        GameObject pulse = new GameObject("Pulse");
+        ScaleRepeat repeat = pulse.AddComponent<ScaleRepeat>();
+        repeat.fUpTime = 0.5f;
+        repeat.fDownTime = 1f;
+        repeat.MinScale = 1f;
+        repeat.MaxScale = 2f;
+        repeat.type = LeanTweenType.linear;
+        List<float> scales = new List<float>();
+        for (int i = 0; i < 180; i++)
+        {
+            Program.Frames(1);
+            scales.Add(pulse.transform.localScale.x);
+        }
+        Assert.All(scales, s => Assert.InRange(s, 1f, 2f));
+        Assert.Equal(new[] { 2f, 1f, 2f }, new[] { scales[30], scales[90], scales[120] }.Select(s => (float)System.Math.Round(s, 1)));
+    }
 }
