@@ -49,7 +49,7 @@ public class UIProgress : MonoBehaviour
             }
             if (tweenPos != null && tweenPos.enabled)
             {
-                m_reachEffect.transform.position = tweenPos.to;
+                m_reachEffect.transform.localPosition = tweenPos.to;
                 tweenPos.enabled = false;
             }
 

@@ -139,4 +139,23 @@ public class StageRulesTests
 		Assert.Equal(2, gameData.userData.curChapter);
 		Assert.True(Shop.IsChapterTuto);
 	}
+
+	[Fact]
+	public void AStageClearedWhileTheProgressGlowMovesStartsItsMoveFromTheStepReached() { Isolated.Run(ProgressGlow); }
+
+	static void ProgressGlow()
+	{
+		StartAt(2, 10000, () => gameData.userData.reachStage = 5);
+		// The progress bar sits at the top of the screen, away from the UI root's origin.
+		UIProgress progress = Object.FindObjectOfType<UIProgress>();
+		progress.transform.localPosition = new Vector3(0f, 500f, 0f);
+		Isolated.Play(() => gameData.userData.curStage == 3, 20);
+		// The glow's move to stage 3's step is slowed so that stage 4 comes while it runs.
+		TweenPosition move = progress.m_reachEffect.GetComponent<TweenPosition>();
+		move.duration = 1000f;
+		Vector3 step3 = move.to;
+		Isolated.Play(() => gameData.userData.curStage == 4, 20);
+		Assert.Equal(step3, move.from);
+		Assert.NotEqual(step3, move.to);
+	}
 }
