@@ -12,6 +12,7 @@ public class UI_LabelSize : MonoBehaviour
     private int oriFontSize;
     private int oriWidth;
     private int oriHeight;
+    private int lastWidth;
 
     public float power;
 
@@ -22,7 +23,7 @@ public class UI_LabelSize : MonoBehaviour
             return;
 
         oriFontSize = uiLabel.fontSize;
-        oriWidth = uiLabel.width;
+        oriWidth = lastWidth = uiLabel.width;
         oriHeight = uiLabel.height;
 	}
 
@@ -32,21 +33,19 @@ public class UI_LabelSize : MonoBehaviour
         {
             if (UseAutoFontSize)
             {
-                if (oriWidth - uiLabel.width != 0)
+                if (lastWidth - uiLabel.width != 0)
                 {
+                    lastWidth = uiLabel.width;
                     // Example: width 200 to 150 is 0.25; font 40 with power 1 drops by 10 to 30.
                     var _percent = (float)(oriWidth - uiLabel.width) / (float)oriWidth;
                     var _reduceSizeCalc = (oriFontSize * _percent) * power;
 
-                    // A wider label gives a negative share, so the font grows by the same rule.
-                    uiLabel.fontSize -= Mathf.FloorToInt(_reduceSizeCalc);
+                    // A wider label gives a negative share, so the font grows by the same rule. The
+                    // change is measured from the size at Start, so small losses each frame add up.
+                    uiLabel.fontSize = oriFontSize - Mathf.FloorToInt(_reduceSizeCalc);
                     // Stops at a font size of 0; a negative result is not caught.
                     if (uiLabel.fontSize == 0)
                         uiLabel.fontSize = 1;
-
-                    // New baseline, so each change is measured from the previous frame's size.
-                    oriWidth = uiLabel.width;
-                    oriFontSize = uiLabel.fontSize;
                 }
             }
 

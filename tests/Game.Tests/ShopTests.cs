@@ -252,4 +252,26 @@ public class ShopTests
         Press("PopUpCheckScroll(Clone)/frame1/BTN_Start");
         Assert.Equal(51, gameData.userData.curStage);
     }
+
+    [Fact]
+    public void ALabelWithAutoFontSizeFollowsItsWidthFrameByFrame() { Isolated.Run(LabelSize); }
+
+    static void LabelSize()
+    {
+        UILabel coin = ToShop().m_LabalCoinInfo;
+        coin.width = 200;
+        coin.fontSize = 40;
+        UI_LabelSize size = coin.gameObject.AddComponent<UI_LabelSize>();
+        size.UseAutoFontSize = true;
+        size.power = 1f;
+        Program.Frames(1);
+        // Narrowed by 2 a frame to 150, a quarter less, then widened back to 190 and at once to 200.
+        for (int i = 0; i < 25; i++) { coin.width -= 2; Program.Frames(1); }
+        Assert.Equal(30, coin.fontSize);
+        for (int i = 0; i < 20; i++) { coin.width += 2; Program.Frames(1); }
+        Assert.Equal(38, coin.fontSize);
+        coin.width = 200;
+        Program.Frames(1);
+        Assert.Equal(40, coin.fontSize);
+    }
 }
