@@ -531,13 +531,16 @@ public class WebProtocol : MonoBehaviour
         MemoryStream memoryStream = new MemoryStream(encryptedData);
 		CryptoStream cryptoStream =	new CryptoStream(memoryStream, Decryptor, CryptoStreamMode.Read);	        
 	    // PKCS7 plaintext is never longer than its ciphertext, so a buffer of ciphertext length is
-	    // large enough. The returned count excludes the padding.
+	    // large enough. A read may return part of the text, so reads run until the stream ends; the
+	    // count excludes the padding.
 	    byte[] plainText = new byte[encryptedData.Length];
-        int DecryptedCount = cryptoStream.Read(plainText, 0, plainText.Length);
+        int DecryptedCount = 0, readCount;
+        while ((readCount = cryptoStream.Read(plainText, DecryptedCount, plainText.Length - DecryptedCount)) > 0)
+            DecryptedCount += readCount;
         memoryStream.Close();
 	    cryptoStream.Close();
 
-        string result = Encoding.Unicode.GetString(plainText, 0, DecryptedCount);
+        string result = Encoding.UTF8.GetString(plainText, 0, DecryptedCount);
 
         return result;
     }

@@ -53,6 +53,9 @@ public class ServiceDebugTests
 			Assert.True(wp.TryJoin("", Env));
 			string id = User.user_id, key = User.api_key;
 			Assert.NotEqual("", id);
+			// The join data decrypts to the JSON it was made from.
+			string join = wp.CreateJsonJoinData(id, Env), iv = wp.GetRandomHex8();
+			Assert.Equal(join, wp.AESDecrypt256(wp.AESEncrypt256(join, Key, iv), Key, iv));
 			Assert.True(wp.TryLogin(id, Env, key));
 			Assert.True(wp.TryCoinCharge(id, Env, 1, key, gameConfig.WEB_Protocol.PRODUCT.CHARGE_PRODUCT.AD_PRODUCT1));
 			Assert.True(wp.TryCoinCharge(id, Env, 1, key, gameConfig.WEB_Protocol.PRODUCT.CHARGE_PRODUCT.AD_PRODUCT1));
