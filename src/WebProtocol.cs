@@ -384,8 +384,8 @@ public class WebProtocol : MonoBehaviour
         JSONObject resultStringArray = new JSONObject(_webResult, -2, false, false);
         
 		// The response body holds the JSON as an escaped string, so backslashes are stripped
-		// before it is parsed a second time into real fields.
-		string resultString = resultStringArray.str.Replace( "\\", string.Empty);
+		// before it is parsed a second time into real fields; a plain JSON object is read from its text.
+		string resultString = (resultStringArray.str ?? resultStringArray.ToString()).Replace( "\\", string.Empty);
         JSONObject TToken = new JSONObject(resultString, -2, false, false);
 
         bool refresh_Flag = false;
@@ -396,13 +396,12 @@ public class WebProtocol : MonoBehaviour
 
             switch (TToken[0].i)
             {
-                // After a successful join the flag stays false, so this call still returns false
-                // to its caller even though the join and the balance call went through.
                 case 200: //미 가입 유저
                     if (TryJoin(_userID, _env) == true)	//가입 호출
                     {
                         gameData.localUser.join = true; //유저 가입 true
                         TryUserBalance(_userID, _env, 1, gameData.localUser.api_key);	//코인 잔액 API 호출
+                        refresh_Flag = true;
                     }
                 break;
                 // Codes 201 and 202 get the same recovery: a new key followed by a login with the

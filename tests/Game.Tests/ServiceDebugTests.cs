@@ -99,9 +99,13 @@ public class ServiceDebugTests
 			Assert.True(wp.TryUserBalance(id, Env, 1, "stale"));
 			Assert.NotEqual(key, User.api_key);
 			Assert.True(wp.TryLogin(id, Env, User.api_key));
+			// An error reply that is a plain JSON object takes the same path.
+			key = User.api_key;
+			Assert.True(wp.ProcessResultError("{\"code\":201,\"message\":\"error\",\"detail\":{}}", id, Env));
+			Assert.NotEqual(key, User.api_key);
 
-			// 200 (an unknown user): a join under that id, then the balance; the call itself still fails.
-			Assert.False(wp.TryLogin("newcomer", Env, "none"));
+			// 200 (an unknown user): a join under that id, then the balance; the call counts as recovered.
+			Assert.True(wp.TryLogin("newcomer", Env, "none"));
 			Assert.True(User.join);
 			Assert.Equal("newcomer", User.user_id);
 			Assert.Equal(0, gameData.diaDt.webFreeDia);
