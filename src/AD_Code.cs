@@ -91,7 +91,8 @@ public class AD_Const {
    case SystemLanguage.Japanese: value = new RegionJP(); break;
    case SystemLanguage.Korean:   value = new RegionKR(); break;
    case SystemLanguage.Chinese:  value = new RegionCN(); break;
-   case SystemLanguage.ChineseSimplified: value = new RegionTW(); break;
+   case SystemLanguage.ChineseSimplified: value = new RegionCN(); break;
+   case SystemLanguage.ChineseTraditional: value = new RegionTW(); break;
   }
  }
 }//class AD_Const

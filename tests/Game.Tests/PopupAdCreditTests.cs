@@ -197,5 +197,17 @@ public class PopupAdCreditTests
 		Assert.Single(rewards);
 		Click("PopUpNotConnected(Clone)/frame1/BTN_ok");
 		Assert.False(PopUpManager.PopUpNotConnected.activeSelf);
+
+		// The video placement follows the device language: simplified Chinese the CN set, traditional the TW set.
+		try
+		{
+			Environment.SetEnvironmentVariable("GAME_SYSTEM_LANGUAGE", "ChineseSimplified");
+			AD_Const.InitByLang();
+			Assert.Equal("YOUR_VAMP_PLACEMENT_ID_CN", AD_Const.value.vamp_placementID);
+			Environment.SetEnvironmentVariable("GAME_SYSTEM_LANGUAGE", "ChineseTraditional");
+			AD_Const.InitByLang();
+			Assert.Equal("YOUR_VAMP_PLACEMENT_ID_TW", AD_Const.value.vamp_placementID);
+		}
+		finally { Environment.SetEnvironmentVariable("GAME_SYSTEM_LANGUAGE", null); }
 	}
 }
