@@ -260,10 +260,9 @@ public class AD_Player_1 : MonoBehaviour {
    uiReact.applog(string.Format("ad: VAMPLoadResult: {0}",param_));
    
    // res is null when param_ is null or empty, and res[1] needs at least two comma-separated
-   // fields; a "false" second field triggers an immediate reload that bypasses the LateUpdate
-   // queue.
+   // fields; a "false" second field queues a reload, which LateUpdate runs under its throttle.
    if (res[1].ToLower() == "false") {
-    vamp_Load() ;
+    mVampLoadingReserve++ ;
    }
   }
 

@@ -198,6 +198,14 @@ public class PopupAdCreditTests
 		Click("PopUpNotConnected(Clone)/frame1/BTN_ok");
 		Assert.False(PopUpManager.PopUpNotConnected.activeSelf);
 
+		// Video loads that keep failing reload through the 20-call throttle.
+		for (int f = 0; f < 30; f++)
+		{
+			AD_Player_1.adGameObject.SendMessage("VAMPLoadResult", "placement,False,net,no fill");
+			Program.Frames(1);
+		}
+		Assert.InRange(AD_Player_1.inst.VampLoadCallCount, 1, 20);
+
 		// The video placement follows the device language: simplified Chinese the CN set, traditional the TW set.
 		try
 		{
