@@ -388,9 +388,10 @@ public class AD_Player_1 : MonoBehaviour {
   }
 
   void makeView_withOption(ref BannerView targetBan_, bool makeItAgain_ , string adid_, AdSize adsize_, AdPosition adpos_){
-   // A view is only replaced when it is missing or makeItAgain_ is set; the replaced view is not
+   // A view is only replaced when it is missing or makeItAgain_ is set; the replaced view is
    // destroyed here.
    if (targetBan_ == null || makeItAgain_) {
+     if (targetBan_ != null) { targetBan_.Destroy(); }
      targetBan_ = new BannerView(adid_, adsize_, adpos_ ) ;
      targetBan_.OnAdLoaded += this.HandleAdLoaded;
      targetBan_.OnAdFailedToLoad += this.HandleAdFailedToLoad;

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
+using GoogleMobileAds.Api;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -205,6 +207,13 @@ public class PopupAdCreditTests
 			Program.Frames(1);
 		}
 		Assert.InRange(AD_Player_1.inst.VampLoadCallCount, 1, 20);
+
+		// A rect ad shown again replaces its view, and the replaced one goes.
+		FieldInfo rect = typeof(AD_Player_1).GetField("mRectSuccess", BindingFlags.NonPublic | BindingFlags.Instance);
+		AD_Handler_for_LANNEZO.inst.showRectAD();
+		BannerView first = (BannerView)rect.GetValue(AD_Player_1.inst);
+		AD_Handler_for_LANNEZO.inst.showRectAD();
+		Assert.True(first.Destroyed && !first.Visible);
 
 		// The video placement follows the device language: simplified Chinese the CN set, traditional the TW set.
 		try
