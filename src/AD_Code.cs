@@ -205,7 +205,8 @@ public class AD_Player_1 : MonoBehaviour {
    }
 
    //---- admob-inters
-   if (mAdmobInters_LoadingReserve > 0) {
+   // Past 50 requests without a load, a queued reload is dropped and the count starts again.
+   if (mAdmobInters_LoadingReserve > 0 && mAdmboInters_CallCount <= 50) {
     mAdmobInters_LoadingReserve = 0 ;
     RequestInterstitial() ;
    } else if (mAdmboInters_CallCount > 50) {
@@ -378,8 +379,9 @@ public class AD_Player_1 : MonoBehaviour {
   }
 
   void RequestInterstitial() {
-   // The old interstitial is dropped and a new one is built each time, so its event handlers are
+   // The old interstitial is destroyed and a new one is built each time, so its event handlers are
    // wired again and a fresh AdRequest is used.
+   if (mInterstitial != null) { mInterstitial.Destroy(); }
    mInterstitial= null;
    makeInterstitial() ;
    mAdmboInters_CallCount++;
