@@ -131,6 +131,8 @@ public class AD_Handler_for_LANNEZO : MonoBehaviour {
 					}
 				});
 			}
+		} else {
+			++m_DoAt_VidoeAD_Closed_Cnt; // no movie ads: the callback gets false in LateUpdate
 		}
 	}
 
