@@ -33,7 +33,7 @@ public class WebView : MonoBehaviour
     public void OnDestroyWatchingWeb()
     {
         if (webViewObject != null)
-            Destroy(webViewObject);
+            Destroy(webViewObject.gameObject);
     }
 
     public void WatchWebView(string _strURL)
