@@ -195,9 +195,10 @@ public class FirebaseUtil : MonoBehaviour
 		// fetchingToken is never set here, so this check is always true as the code stands.
 		if (senderAuth == mAuth && senderAuth.CurrentUser != null && !fetchingToken) {
 			senderAuth.CurrentUser.TokenAsync(false).ContinueWith(task => {
-				// Substring throws if the token is shorter than 50 characters; the log label reads
-				// 0:20 but 50 characters are kept.
-				mTokenAsID = task.Result.Substring(0, 50);
+				// A failed fetch is logged and leaves the token unset; a token shorter than 50
+				// characters is kept whole. The log label reads 0:20 but 50 characters are kept.
+				if (!LogTaskCompletion(task, "Token")) return;
+				mTokenAsID = task.Result.Substring(0, Math.Min(50, task.Result.Length));
 				mFullToken = task.Result;
 				uiReact.applog (String.Format("Token[0:20] = {0}", mTokenAsID ));
 			});
@@ -327,7 +328,7 @@ public class FirebaseUtil : MonoBehaviour
 		if (fetchTask.IsCanceled) {
 			uiReact.applog ("Fetch canceled.");
 		} else if (fetchTask.IsFaulted) {
-			uiReact.applog ("Fetch encountered an error.");
+			uiReact.applog ("Fetch encountered an error: " + fetchTask.Exception);
 		} else if (fetchTask.IsCompleted) {
 			uiReact.applog ("Fetch completed successfully!");
 		}
