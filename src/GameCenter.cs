@@ -134,8 +134,7 @@ public class GameCenter
 
 		string achiv_str = string.Empty;
 
-		// case7 to case10 have no id, so achiv_str stays empty for them and that empty id is still
-		// reported.
+		// case7 to case10 have no id, so achiv_str stays empty for them and nothing is reported.
 		switch(achiv)
 		{
 		case Achiv.case1:
@@ -160,14 +159,16 @@ public class GameCenter
 			achiv_str = "ACHIEVEMENT_ID_6";
 			break;
 		}
+		if (achiv_str == string.Empty)
+			return;
 		UnityEngine.Debug.Log("TRY send, :: " + achiv + ", " + achiv_str);
 		
 		Social.ReportProgress (achiv_str, 100.0, (bool success) => {
-			uiReact.applog (achiv_str + ", reported");
+			uiReact.applog (achiv_str + (success ? ", reported" : ", report failed"));
+			// Marked unlocked only once the report succeeds, so a failed one is sent again later.
+			if (success)
+				UnlockedAchivDict [achiv.ToString ()] = true;
 		});
-
-		// Marked unlocked right after the report is sent, even if the report later fails.
-		UnlockedAchivDict [achiv.ToString ()] = true;
 	}
 
 	public void reportProgress (string achievementId, double progress)
