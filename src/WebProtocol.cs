@@ -353,7 +353,7 @@ public class WebProtocol : MonoBehaviour
         JSONObject TToken = new JSONObject(resultString, -2, false, false);
 
         //code를 key로 Cast
-        if (TToken.Count != 0 && TToken[0].IsNull == false)
+        if (TToken.Count > 0 && TToken[0].IsNull == false)
         {
 
             if (TToken.Count != 0 && TToken[0].IsNull == false && TToken[0].i == (long)0)
@@ -390,7 +390,7 @@ public class WebProtocol : MonoBehaviour
 
         bool refresh_Flag = false;
 		//에러 체크
-        if ( resultStringArray.Count != 0 && TToken[0].IsNull == false )
+        if ( TToken.Count > 0 && TToken[0].IsNull == false )
         {
             errorMsgQueue.Enqueue(TToken[0].i);            
 

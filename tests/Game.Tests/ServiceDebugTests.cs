@@ -74,8 +74,10 @@ public class ServiceDebugTests
 			User.user_id = "";
 			Isolated.RunUntil(() => User.user_id == id, 2);
 
-			// google.com is not mapped: there is no network.
+			// google.com is not mapped: there is no network, and a backend call without it fails.
 			Assert.False(Online(wp));
+			Environment.SetEnvironmentVariable("GAME_WWW_HOSTS", null);
+			Assert.False(wp.TryUserBalance(id, Env, 1, key));
 		});
 	}
 
