@@ -39,7 +39,8 @@ public class ServiceDebugTests
 	{
 		bool? online = null;
 		wp.checkInternetConnection(b => online = b);
-		Isolated.RunUntil(() => online != null, 2);
+		// The request runs in real time: each frame waited also gives it 10 ms.
+		Isolated.RunUntil(() => { System.Threading.Thread.Sleep(10); return online != null; }, 2);
 		return online;
 	}
 
