@@ -163,26 +163,23 @@ namespace DG.Tweening
 	{
 		public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
 		{
-			return DOTween.AddTweener(target, duration, () =>
-			{
-				Vector3 from = target.position;
-				return r =>
-				{
-					Vector3 p = Vector3.LerpUnclamped(from, endValue, r);
-					target.position = snapping ? new Vector3(Mathf.Round(p.x), Mathf.Round(p.y), Mathf.Round(p.z)) : p;
-				};
-			});
+			return Move(target, () => target.position, v => target.position = v, endValue, duration, snapping);
 		}
 
 		public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
 		{
+			return Move(target, () => target.localPosition, v => target.localPosition = v, endValue, duration, snapping);
+		}
+
+		static Tweener Move(Transform target, Func<Vector3> get, Action<Vector3> set, Vector3 endValue, float duration, bool snapping)
+		{
 			return DOTween.AddTweener(target, duration, () =>
 			{
-				Vector3 from = target.localPosition;
+				Vector3 from = get();
 				return r =>
 				{
 					Vector3 p = Vector3.LerpUnclamped(from, endValue, r);
-					target.localPosition = snapping ? new Vector3(Mathf.Round(p.x), Mathf.Round(p.y), Mathf.Round(p.z)) : p;
+					set(snapping ? new Vector3(Mathf.Round(p.x), Mathf.Round(p.y), Mathf.Round(p.z)) : p);
 				};
 			});
 		}
