@@ -453,7 +453,7 @@ public class WebProtocol : MonoBehaviour
     /// <summary>
     /// 랜덤 암호화를 위한 초기화 백터를 생성하는 함수
     /// </summary> 
-    public string GetRandomHex8()
+    public string GetRandomHex16()
     {
         // This produces 16 hex characters, which are 16 UTF-8 bytes, the size of one AES block as
         // required for the CBC IV. Each character is a byte value mod 16; for example, byte 0x3A
@@ -599,7 +599,7 @@ public class WebProtocol : MonoBehaviour
     	// The join payload is encrypted with a fresh IV per call, and the IV is sent in plain text
     	// beside the data so the server can decrypt it.
     	string myJsonString = CreateJsonJoinData(_userID, _env);
-        string iv = GetRandomHex8();
+        string iv = GetRandomHex16();
 
         string encrypedData = AESEncrypt256(myJsonString, gameConfig.web_Protocol.key_Encryption, iv);
 	    	
@@ -666,7 +666,7 @@ public class WebProtocol : MonoBehaviour
     {
     	
     	string myJsonString = CreateJsonKeyUpdateData(_userID, _env);
-        string iv = GetRandomHex8();
+        string iv = GetRandomHex16();
         string encrypedData = AESEncrypt256(myJsonString, gameConfig.web_Protocol.key_Encryption, iv);
 
 		WWW request = KEY_UPDATE(gameConfig.web_Protocol.gameId, encrypedData, iv);		

@@ -55,7 +55,7 @@ public class ServiceDebugTests
 			string id = User.user_id, key = User.api_key;
 			Assert.NotEqual("", id);
 			// The join data decrypts to the JSON it was made from.
-			string join = wp.CreateJsonJoinData(id, Env), iv = wp.GetRandomHex8();
+			string join = wp.CreateJsonJoinData(id, Env), iv = wp.GetRandomHex16();
 			Assert.Equal(join, wp.AESDecrypt256(wp.AESEncrypt256(join, Key, iv), Key, iv));
 			Assert.True(wp.TryLogin(id, Env, key));
 			Assert.True(wp.TryCoinCharge(id, Env, 1, key, gameConfig.WEB_Protocol.PRODUCT.CHARGE_PRODUCT.AD_PRODUCT1));
