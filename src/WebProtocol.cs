@@ -234,11 +234,11 @@ public class WebProtocol : MonoBehaviour
             resultString = resultStringArray.str.Replace("\\", string.Empty);
         }
 
-        JSONObject TToken = new JSONObject(resultString, -2, false, false);
-        JSONObject info = TToken.GetField("detail");
+        JSONObject reply = new JSONObject(resultString, -2, false, false);
+        JSONObject info = reply.GetField("detail");
 
         //info를 key로 Cast
-        if (TToken.Count != 0 && info.IsNull == false)
+        if (reply.Count != 0 && info.IsNull == false)
         {
             //detail 아래 session을 key로 Cast
             JSONObject session = info.GetField("user");
@@ -350,13 +350,13 @@ public class WebProtocol : MonoBehaviour
             resultString = resultStringArray.str.Replace("\\", string.Empty);
         }
 
-        JSONObject TToken = new JSONObject(resultString, -2, false, false);
+        JSONObject reply = new JSONObject(resultString, -2, false, false);
 
         //code를 key로 Cast
-        if (TToken.Count > 0 && TToken[0].IsNull == false)
+        if (reply.Count > 0 && reply[0].IsNull == false)
         {
 
-            if (TToken.Count != 0 && TToken[0].IsNull == false && TToken[0].i == (long)0)
+            if (reply.Count != 0 && reply[0].IsNull == false && reply[0].i == (long)0)
             {
                 return true;
             }
@@ -386,15 +386,15 @@ public class WebProtocol : MonoBehaviour
 		// The response body holds the JSON as an escaped string, so backslashes are stripped
 		// before it is parsed a second time into real fields; a plain JSON object is read from its text.
 		string resultString = (resultStringArray.str ?? resultStringArray.ToString()).Replace( "\\", string.Empty);
-        JSONObject TToken = new JSONObject(resultString, -2, false, false);
+        JSONObject reply = new JSONObject(resultString, -2, false, false);
 
         bool refresh_Flag = false;
 		//에러 체크
-        if ( TToken.Count > 0 && TToken[0].IsNull == false )
+        if ( reply.Count > 0 && reply[0].IsNull == false )
         {
-            errorMsgQueue.Enqueue(TToken[0].i);            
+            errorMsgQueue.Enqueue(reply[0].i);            
 
-            switch (TToken[0].i)
+            switch (reply[0].i)
             {
                 case 200: //미 가입 유저
                     if (TryJoin(_userID, _env) == true)	//가입 호출
