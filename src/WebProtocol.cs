@@ -356,7 +356,7 @@ public class WebProtocol : MonoBehaviour
         if (reply.Count > 0 && reply[0].IsNull == false)
         {
 
-            if (reply.Count != 0 && reply[0].IsNull == false && reply[0].i == (long)0)
+            if (reply.Count != 0 && reply[0].IsNull == false && reply[0].i == gameConfig.WEB_Protocol.RETURN_WEBMSG.SUCCESS)
             {
                 return true;
             }
