@@ -552,25 +552,25 @@ public class WebProtocol : MonoBehaviour
         data.user_id = _userId;
         data.env = _env;
 		// The os value is 1 here; the iOS charge sends 0.
-		data.os = 1; // 0 == ios, 1 == android
+		data.os = gameConfig.WEB_Protocol.OS_PARAM.ANDROID; // 0 == ios, 1 == android
         // These language codes must match the table in TryDataUpdate. Anything not listed falls
         // back to 4.
         switch (gameData.userData.language)
         {
             case gameData.UserData.GameLanguage.Korean:
-                data.lang = 2;
+                data.lang = gameConfig.WEB_Protocol.LANG_PARAM.KOREA;
                 break;
             case gameData.UserData.GameLanguage.Japanese:
-                data.lang = 1;
+                data.lang = gameConfig.WEB_Protocol.LANG_PARAM.JAPAN;
                 break;
             case gameData.UserData.GameLanguage.Chinese:
-                data.lang = 5;
+                data.lang = gameConfig.WEB_Protocol.LANG_PARAM.CHINESE;
                 break;
             case gameData.UserData.GameLanguage.Taiwan:
-                data.lang = 3;
+                data.lang = gameConfig.WEB_Protocol.LANG_PARAM.TAIWAN;
                 break;
             default:
-                data.lang = 4;
+                data.lang = gameConfig.WEB_Protocol.LANG_PARAM.ENGLISH;
                 break;
         }
 
@@ -689,24 +689,24 @@ public class WebProtocol : MonoBehaviour
 	public bool TryDataUpdate(string _userID, string _apiKey, string _env)
     {
 		// The os value is always 1 here, and the language mapping repeats CreateJsonJoinData.
-		int _os = 1;
-		int _lang = 4;
+		int _os = gameConfig.WEB_Protocol.OS_PARAM.ANDROID;
+		int _lang = gameConfig.WEB_Protocol.LANG_PARAM.ENGLISH;
 		switch (gameData.userData.language)
 		{
 			case gameData.UserData.GameLanguage.Korean:
-				_lang = 2;
+				_lang = gameConfig.WEB_Protocol.LANG_PARAM.KOREA;
 				break;
 			case gameData.UserData.GameLanguage.Japanese:
-				_lang = 1;
+				_lang = gameConfig.WEB_Protocol.LANG_PARAM.JAPAN;
 			break;
 			case gameData.UserData.GameLanguage.Chinese:
-				_lang = 5;
+				_lang = gameConfig.WEB_Protocol.LANG_PARAM.CHINESE;
 			break;
 			case gameData.UserData.GameLanguage.Taiwan:
-				_lang = 3;
+				_lang = gameConfig.WEB_Protocol.LANG_PARAM.TAIWAN;
 			break;
 			default:
-				_lang = 4;
+				_lang = gameConfig.WEB_Protocol.LANG_PARAM.ENGLISH;
 			break;
 		}
 
