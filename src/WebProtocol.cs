@@ -505,9 +505,7 @@ public class WebProtocol : MonoBehaviour
 	    memoryStream.Close();
 	    cryptoStream.Close();
 
-	    string result = Convert.ToBase64String(CipherBytes);
-
-        return result;
+        return Convert.ToBase64String(CipherBytes);
     }
 
 	/// <summary>
@@ -539,9 +537,7 @@ public class WebProtocol : MonoBehaviour
         memoryStream.Close();
 	    cryptoStream.Close();
 
-        string result = Encoding.UTF8.GetString(plainText, 0, DecryptedCount);
-
-        return result;
+        return Encoding.UTF8.GetString(plainText, 0, DecryptedCount);
     }
 
 
@@ -574,9 +570,7 @@ public class WebProtocol : MonoBehaviour
                 break;
         }
 
-        string result = JsonUtility.ToJson(data);
-
-        return result;
+        return JsonUtility.ToJson(data);
 
     }
     public string CreateJsonKeyUpdateData(string _userId, string _env)
@@ -585,9 +579,7 @@ public class WebProtocol : MonoBehaviour
 		data.user_id = _userId;
 		data.env = _env;
 		
-        string result = JsonUtility.ToJson(data);
-
-        return result;
+        return JsonUtility.ToJson(data);
     }
 
 
