@@ -369,8 +369,7 @@ public class FirebaseUtil : MonoBehaviour
 
 
 			{
-				String sss = String.Format ("- AD on: {0}\n- adCase_1_MaxCycle: {1}\n- adCase_2_MaxCycle: {2}\n- adCase_5_Item_MovieAD_MaxPerDay: {3}\n- adCase_6_FreeDia_MovieAD_MaxPerDay: {4}\n", new System.Object[] { appOn.ToString (), gameConfig.opt.adCase_1_MaxCycle.ToString (), gameConfig.opt.adCase_2_MaxCycle.ToString (), gameConfig.opt.adCase_5_Item_MovieAD_MaxPerDay.ToString (), gameConfig.opt.adCase_6_FreeDia_MovieAD_MaxPerDay.ToString () });
-				uiReact.applog (sss);
+				uiReact.applog (String.Format ("- AD on: {0}\n- adCase_1_MaxCycle: {1}\n- adCase_2_MaxCycle: {2}\n- adCase_5_Item_MovieAD_MaxPerDay: {3}\n- adCase_6_FreeDia_MovieAD_MaxPerDay: {4}\n", new System.Object[] { appOn.ToString (), gameConfig.opt.adCase_1_MaxCycle.ToString (), gameConfig.opt.adCase_2_MaxCycle.ToString (), gameConfig.opt.adCase_5_Item_MovieAD_MaxPerDay.ToString (), gameConfig.opt.adCase_6_FreeDia_MovieAD_MaxPerDay.ToString () }));
 
 				RemoteConfig_DisplayAllKeys ();
 			}
