@@ -307,8 +307,7 @@ public class AD_Player_1 : MonoBehaviour {
 
   private string[] vampParam(string str) {
    if(str!=null && str.Length>0){
-    string[] list=str.Split(',');
-    return list;
+    return str.Split(',');
    }
    return null;
   }
