@@ -282,8 +282,8 @@ public class AD_Player_1 : MonoBehaviour {
    uiReact.applog(string.Format("ad: VAMPDidFail: {0}", param_));
 
    // A failed video shows the no-connection popup only when the connection check reports false.
-   WebProtocol.inst.checkInternetConnection((_bool)=>{
-    if(_bool==false) {
+   WebProtocol.inst.checkInternetConnection((connected)=>{
+    if(connected==false) {
      gameGlobal.popupManager.SetPopUpNotConnect();
     }
    }) ;

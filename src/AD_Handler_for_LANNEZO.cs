@@ -125,8 +125,8 @@ public class AD_Handler_for_LANNEZO : MonoBehaviour {
 				// fails, the stored callback is not called here.
 				StartCoroutine( CRT_showRewardVideoAD_2ndTry(3) );
 
-				WebProtocol.inst.checkInternetConnection((_bool) => { //internet conntection is bad..?
-					if(_bool == false ){
+				WebProtocol.inst.checkInternetConnection((connected) => { //internet conntection is bad..?
+					if(connected == false ){
 						gameGlobal.popupManager.SetPopUpNotConnect();
 					}
 				});
