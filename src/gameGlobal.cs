@@ -222,12 +222,12 @@ public static class gameGlobal
 	/// <summary>
 	/// and you can put idle case in here//
 	/// </summary>
-	/// <param name="newStage_"></param>
-	public static void changeGameState(GameState newStage_)
+	/// <param name="newState_"></param>
+	public static void changeGameState(GameState newState_)
 	{
 		// Setting the same state again is a no-op.
-		if (gameState == newStage_) return;
-		gameState = newStage_;
+		if (gameState == newState_) return;
+		gameState = newState_;
 	}
     #endregion
 
