@@ -378,12 +378,12 @@ public class StageManager : MonoBehaviour
 
         // Both checks must run before their results are tested, because each one updates user
         // data.
-        bool _tf = gameGlobal.stageManager.RenewalReachStageNum();
-        bool _tf2 = gameGlobal.stageManager.RenewalChapterCheck(gameData.userData.curStage);
-        if ( _tf2 && gameFlow.chapterChanged != null) { gameFlow.chapterChanged( gameData.userData.curChapter ); }
-        if (_tf)
+        bool _isNewReachStage = gameGlobal.stageManager.RenewalReachStageNum();
+        bool _isChapterChanged = gameGlobal.stageManager.RenewalChapterCheck(gameData.userData.curStage);
+        if ( _isChapterChanged && gameFlow.chapterChanged != null) { gameFlow.chapterChanged( gameData.userData.curChapter ); }
+        if (_isNewReachStage)
         {
-            if (_tf2)
+            if (_isChapterChanged)
             {
                 ((AppMainUI_Breaker2_NGUI)gameGlobal.gameUI).shopScript.IsChapterTuto = true;
             }
