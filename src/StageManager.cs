@@ -126,7 +126,7 @@ public class StageManager : MonoBehaviour
             // Picks a multiple of 5 below the reached stage, capped at the final stage. With reachStage 23 and StageBossUnit
             // 5, Random.Range(1, 4) yields 1 to 3, so stage 5, 10 or 15. When reachStage is below
             // twice StageBossUnit the range is (1, 1), which returns 1.
-            int _viewStage = 5 * Random.Range(1, _ranStageEnd/ gameConfig.stage.StageBossUnit);
+            int _viewStage = gameConfig.stage.StageBossUnit * Random.Range(1, _ranStageEnd/ gameConfig.stage.StageBossUnit);
 
             // If that planet is still visible from an earlier pass, wait before it is reused.
             if (m_DicStages[_viewStage].gameObject.activeSelf)
