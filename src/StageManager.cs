@@ -555,7 +555,7 @@ public class StageManager : MonoBehaviour
     {
         int _iStage = 0;
         // Chapters outside 1 to 5 fall back to stage 1.
-        if(_iChapter > 5 || _iChapter < 1)
+        if(_iChapter > gameConfig.stage.ChapterCount || _iChapter < 1)
         {
             _iStage = 1;
         }else
