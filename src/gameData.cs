@@ -353,8 +353,8 @@ public class gameData
         public int machineItemUnlockAdverCount;
         public int rocketItemUnlockAdverCount;
         public int lazerItemUnlockAdverCount;
-        public int ranItemAdverCount = 10;
-        public int canonAdverCount = 10;
+        public int ranItemAdverCount = gameConfig.ShopData.ranItemAdverCount_Day;
+        public int canonAdverCount = gameConfig.ShopData.canonAdverCount_Day;
 
         [SerializeField] float dmgWeaponRocketRein = 1.0f;
         [SerializeField] float dmgWeaponMachineRein = 1.0f;
@@ -489,8 +489,8 @@ public class gameData
                     // On a new day the daily diamond allowance and both ad counters are refilled,
                     // and the timestamp is moved so the refill happens once per day.
                     diaDt.freeDiaCount = gameConfig.shopDt.freeDiaCount_Day;
-                    shopDt.ranItemAdverCount = 10;
-                    shopDt.canonAdverCount = 10;
+                    shopDt.ranItemAdverCount = gameConfig.ShopData.ranItemAdverCount_Day;
+                    shopDt.canonAdverCount = gameConfig.ShopData.canonAdverCount_Day;
                     updatePlayTimeLatest(); // change to new day.
                 }
             }
