@@ -479,8 +479,7 @@ public class StageManager : MonoBehaviour
 
     public int StageConvertChapter( int _iStage )
     {
-        int _iCurChapter_num = ((_iStage - 1) / gameConfig.stage.ChapterUnit) % gameConfig.stage.ChapterCount + 1;
-        return _iCurChapter_num;
+        return ((_iStage - 1) / gameConfig.stage.ChapterUnit) % gameConfig.stage.ChapterCount + 1;
     }
     
     
