@@ -33,7 +33,7 @@ public class OrderlyDelegate
                 qt = () => { };
             }
             //記憶體類似：A=B+C再由C=QT刪掉相依性→A=B。
-            _registerAction = ((Action)(_registerAction + qt));//必須寫一個沒有運用的委派事件，如：qt event & Unity Message take away。
+            _registerAction = _registerAction + qt;//必須寫一個沒有運用的委派事件，如：qt event & Unity Message take away。
         }
 
         //找不到key值
@@ -49,7 +49,7 @@ public class OrderlyDelegate
             {
                 for (int j = 0; j < _temp[_temp.Keys[i]].Count; j++)
                 {
-                    _registerAction = ((Action)(_registerAction + _temp[_temp.Keys[i]][j]));
+                    _registerAction = _registerAction + _temp[_temp.Keys[i]][j];
                 }
             }
             m_DicAction.Add(_registerAction, _temp);//最後更新到新的key
@@ -66,7 +66,7 @@ public class OrderlyDelegate
                 {
                     for (int j = 0; j < _temp[_temp.Keys[i]].Count; j++)
                     {
-                        _registerAction = ((Action)(_registerAction - _temp[_temp.Keys[i]][j]));
+                        _registerAction = _registerAction - _temp[_temp.Keys[i]][j];
                     }
                 }
             }
@@ -89,7 +89,7 @@ public class OrderlyDelegate
                 {
                     for (int j = 0; j < _temp[_temp.Keys[i]].Count; j++)
                     {
-                        _registerAction = ((Action)(_registerAction + _temp[_temp.Keys[i]][j]));
+                        _registerAction = _registerAction + _temp[_temp.Keys[i]][j];
                     }
                 }
             }
@@ -116,7 +116,7 @@ public class OrderlyDelegate
             _temp.Remove(_iOrderly);//清除Key值
         }
         
-        _registerAction = (Action)(_registerAction - _removeAction);//新增新的delegate進此Key值
+        _registerAction = _registerAction - _removeAction;//新增新的delegate進此Key值
         m_DicAction.Add(_registerAction, _temp);
     }
 }
