@@ -39,61 +39,61 @@ public class OrderlyDelegate
         //找不到key值
         if (!m_DicAction.ContainsKey(_registerAction))
         {
-            SortedList<int, List<Action>> _temp = new SortedList<int, List<Action>>();
-            List<Action> _temp2 = new List<Action>();
-            _temp2.Add(_addAction);
-            _temp.Add(_iOrderly, _temp2);
+            SortedList<int, List<Action>> _actionsByOrder = new SortedList<int, List<Action>>();
+            List<Action> _actions = new List<Action>();
+            _actions.Add(_addAction);
+            _actionsByOrder.Add(_iOrderly, _actions);
 
             //依Orderly順序成為新的list
-            for (int i = 0; i < _temp.Count; i++)
+            for (int i = 0; i < _actionsByOrder.Count; i++)
             {
-                for (int j = 0; j < _temp[_temp.Keys[i]].Count; j++)
+                for (int j = 0; j < _actionsByOrder[_actionsByOrder.Keys[i]].Count; j++)
                 {
-                    _registerAction = _registerAction + _temp[_temp.Keys[i]][j];
+                    _registerAction = _registerAction + _actionsByOrder[_actionsByOrder.Keys[i]][j];
                 }
             }
-            m_DicAction.Add(_registerAction, _temp);//最後更新到新的key
+            m_DicAction.Add(_registerAction, _actionsByOrder);//最後更新到新的key
         }
         else
         {
-            SortedList<int, List<Action>> _temp = m_DicAction[_registerAction];
+            SortedList<int, List<Action>> _actionsByOrder = m_DicAction[_registerAction];
             m_DicAction.Remove(_registerAction);
 
             //刪除DictionaryKey指向的所有delegate
-            for (int i = 0; i < _temp.Count; i++)
+            for (int i = 0; i < _actionsByOrder.Count; i++)
             {
-                if (_temp.Keys[i] >= _iOrderly)
+                if (_actionsByOrder.Keys[i] >= _iOrderly)
                 {
-                    for (int j = 0; j < _temp[_temp.Keys[i]].Count; j++)
+                    for (int j = 0; j < _actionsByOrder[_actionsByOrder.Keys[i]].Count; j++)
                     {
-                        _registerAction = _registerAction - _temp[_temp.Keys[i]][j];
+                        _registerAction = _registerAction - _actionsByOrder[_actionsByOrder.Keys[i]][j];
                     }
                 }
             }
             //關係連結
-            if (!_temp.ContainsKey(_iOrderly))
+            if (!_actionsByOrder.ContainsKey(_iOrderly))
             {
-                List<Action> _temp2 = new List<Action>();
-                _temp2.Add(_addAction);
-                _temp.Add(_iOrderly, _temp2);
+                List<Action> _actions = new List<Action>();
+                _actions.Add(_addAction);
+                _actionsByOrder.Add(_iOrderly, _actions);
             }
             else
             {
-                _temp[_iOrderly].Add(_addAction);
+                _actionsByOrder[_iOrderly].Add(_addAction);
             }
 
             //重新依Orderly順序相加
-            for (int i = 0; i < _temp.Count; i++)
+            for (int i = 0; i < _actionsByOrder.Count; i++)
             {
-                if (_temp.Keys[i] >= _iOrderly)
+                if (_actionsByOrder.Keys[i] >= _iOrderly)
                 {
-                    for (int j = 0; j < _temp[_temp.Keys[i]].Count; j++)
+                    for (int j = 0; j < _actionsByOrder[_actionsByOrder.Keys[i]].Count; j++)
                     {
-                        _registerAction = _registerAction + _temp[_temp.Keys[i]][j];
+                        _registerAction = _registerAction + _actionsByOrder[_actionsByOrder.Keys[i]][j];
                     }
                 }
             }
-            m_DicAction.Add(_registerAction, _temp);
+            m_DicAction.Add(_registerAction, _actionsByOrder);
         }
     }
 
@@ -105,18 +105,18 @@ public class OrderlyDelegate
     /// <param name="_iOrderly">Orderly(0~):欲刪除的順序</param>
     public static void RemoveOrderDelegate(ref Action _registerAction, Action _removeAction, int _iOrderly)
     {
-        SortedList<int, List<Action>> _temp = m_DicAction[_registerAction];
+        SortedList<int, List<Action>> _actionsByOrder = m_DicAction[_registerAction];
         m_DicAction.Remove(_registerAction);
         
         //取得對應的list事件，執行刪除方法
-        List<Action> _temp2 = _temp[_iOrderly];
-        bool _bchk = _temp[_iOrderly].Remove(_removeAction);
-        if (_temp[_iOrderly].Count == 0)
+        List<Action> _actions = _actionsByOrder[_iOrderly];
+        bool _bchk = _actionsByOrder[_iOrderly].Remove(_removeAction);
+        if (_actionsByOrder[_iOrderly].Count == 0)
         {
-            _temp.Remove(_iOrderly);//清除Key值
+            _actionsByOrder.Remove(_iOrderly);//清除Key值
         }
         
         _registerAction = _registerAction - _removeAction;//新增新的delegate進此Key值
-        m_DicAction.Add(_registerAction, _temp);
+        m_DicAction.Add(_registerAction, _actionsByOrder);
     }
 }
