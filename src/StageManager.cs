@@ -71,10 +71,10 @@ public class StageManager : MonoBehaviour
 
     public System.Action<float> StageScaleUp = null;
     public System.Action<float> StageScaleDown = null;
-    System.Action SetonComplete = null;
+    System.Action m_OnComplete = null;
     public void setonComplete( System.Action _onComplete )
     {
-        this.SetonComplete += _onComplete;
+        this.m_OnComplete += _onComplete;
     }
 	
 	void Awake () {
@@ -302,11 +302,11 @@ public class StageManager : MonoBehaviour
 
                 m_DicStages[gameData.userData.curStage].nextStage.transform.localScale = Vector3.one * gameConfig.stage.StageScaleUpRate;
                 
-                if (SetonComplete != null)
+                if (m_OnComplete != null)
                 {
-                    SetonComplete();
+                    m_OnComplete();
                     // Cleared after it runs, so each setonComplete registration fires once only.
-                    SetonComplete = null;
+                    m_OnComplete = null;
                 }
 
 
