@@ -44,7 +44,7 @@ public class gameData
         InstantStat mInstStat;
         bool mDayChanged;
         public bool DayChanged { get { return mDayChanged; } }
-        public void setDayChangedFlag(bool nb_) { mDayChanged = nb_; }
+        public void setDayChangedFlag(bool dayChanged_) { mDayChanged = dayChanged_; }
         
 
         public ScoreData()
@@ -379,7 +379,7 @@ public class gameData
     {
         bool mDayChanged;
         public bool DayChanged { get { return mDayChanged; } }
-        public void setDayChangedFlag(bool nb_) { mDayChanged = nb_; }
+        public void setDayChangedFlag(bool dayChanged_) { mDayChanged = dayChanged_; }
 
         public enum GameLanguage : int
         {
