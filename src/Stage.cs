@@ -21,7 +21,7 @@ public class Stage : MonoBehaviour
 
         //스테이지 번호 셋팅
         string i_strStageNum = this.gameObject.name.Substring(this.gameObject.name.IndexOf("_") + 1);
-        m_iStageNum = int.Parse(i_strStageNum.ToString());
+        m_iStageNum = int.Parse(i_strStageNum);
 
         //매니저에 등록
         if (gameGlobal.stageManager != null)
