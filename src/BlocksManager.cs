@@ -116,7 +116,7 @@ public class BlocksManager : MonoBehaviour
         if (_isCleared)
         {
             // StageManager.NextStage moves curStage on at once, so this is raised once per stage.
-            // The cannon clears stages before play starts (UltimateCanon._test).
+            // The cannon clears stages before play starts (UltimateCanon.CRT_CanonLoop).
             gameFlow.nextStage();
         }
     }

@@ -78,13 +78,13 @@ public class UltimateCanon : Weapon {
 
 		// The hitbox stays off until the animation reaches colliStartIndex.
 		m_BXC2D.enabled = false;
-		StartCoroutine (_test ());
+		StartCoroutine (CRT_CanonLoop ());
 
 
 		transform.position = new Vector3(_startPos.x - 0.05f, _startPos.y - 1.3f, transform.position.z);
 	}
 
-	IEnumerator _test() {
+	IEnumerator CRT_CanonLoop() {
 		GameSound.inst.ultimateCanonStart ();
 		bool _isIngSoundCheck = false;
 		bool _isEndSoundCheck = false;
