@@ -291,15 +291,15 @@ public class BallFuntionTools
             Vector2 _pos = _script.transform.position;
 
             int _minLine = 0;
-            float _maxDistance = float.MaxValue;
+            float _minDistance = float.MaxValue;
 
             //尋找離哪一個pos最近
             for (int i = 0; i < _bossScript.m_CollLines.Length; i++)
             {
                 float _distancetoPow = Mathf.Pow(_bossScript.m_fCollPoint[i].x - _pos.x, 2) + Mathf.Pow(_bossScript.m_fCollPoint[i].y - _pos.y, 2);
-                if(_distancetoPow < _maxDistance)
+                if(_distancetoPow < _minDistance)
                 {
-                    _maxDistance = _distancetoPow;
+                    _minDistance = _distancetoPow;
                     _minLine = i;
                 }
 
