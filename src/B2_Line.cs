@@ -14,12 +14,12 @@ public class B2_Line
 
         // Crossing the edge vector lifted to z = 1 and to z = -1 gives a vector perpendicular to
         // the edge in the xy plane, used as the bounce normal.
-        Vector3 _startVec3 = _end - _start;
-        Vector3 _endVec3 = _end - _start;
+        Vector3 _edgeUpVec3 = _end - _start;
+        Vector3 _edgeDownVec3 = _end - _start;
 
-        _startVec3.z = 1.0f;
-        _endVec3.z = -1.0f;
-        Vector3 _cVec3 = Vector3.Cross(_startVec3.normalized, _endVec3.normalized);
+        _edgeUpVec3.z = 1.0f;
+        _edgeDownVec3.z = -1.0f;
+        Vector3 _cVec3 = Vector3.Cross(_edgeUpVec3.normalized, _edgeDownVec3.normalized);
         m_vNorLine = new Vector2(_cVec3.x, _cVec3.y).normalized;
     }
 
