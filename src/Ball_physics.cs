@@ -182,14 +182,14 @@ public class Ball_physics : MonoBehaviour
         // The extra speed starts at m_fAccell and shrinks each frame by 2^t - 1, so the fall-off
         // is slow at first and then speeds up.
         float _tempAccell = m_PhyInfo.m_fAccell;
-        float _temp = 0;
+        float _fTime = 0;
         while (true)
         {
             m_Rigi2D.velocity = m_PhyInfo.m_vDir * (m_PhyInfo.m_fSpeed + _tempAccell);
             m_Rigi2D.angularVelocity = m_PhyInfo.m_fAngularSpeed + m_PhyInfo.m_fAccell * m_PhyInfo.m_fAcAngularRate;
 
-            _tempAccell -= Mathf.Pow(2, _temp) - 1;
-            _temp += Time.deltaTime * 0.75f;
+            _tempAccell -= Mathf.Pow(2, _fTime) - 1;
+            _fTime += Time.deltaTime * 0.75f;
 
             // When the boost runs out, the base velocity and spin are restored exactly.
             if (_tempAccell <= 0.0f)
