@@ -72,7 +72,7 @@ public class Item : MonoBehaviour
     IEnumerator StartAccell()
     {
         float _tempAccell = m_ItemInfo.m_fAccell;
-        float _temp = 0f;
+        float _fTime = 0f;
 
         while (true)
         {
@@ -80,9 +80,9 @@ public class Item : MonoBehaviour
             // The extra speed drops by 2^t − 1, which starts near 0 and grows faster over time; t
             // rises by half of each frame's time, so the 5-unit burst fades in well under a few
             // seconds.
-            _tempAccell -= (Mathf.Pow(2, _temp) - 1);
+            _tempAccell -= (Mathf.Pow(2, _fTime) - 1);
             
-            _temp += Time.deltaTime * 0.5f;
+            _fTime += Time.deltaTime * 0.5f;
             
             // Ends at exactly the base speed so nothing of the burst is left behind.
             if (_tempAccell <= 0f)
