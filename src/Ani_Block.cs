@@ -36,8 +36,7 @@ public class Ani_Block : Nor_Block
     {
         // 0 at full life and 1 at zero life; with max life 200 and life 50 the flash amount is
         // 0.75.
-        float temp = 1.0f - (m_BlockInfo.m_fLife / m_BlockInfo.m_fMaxLife);
-        changeWhiteValue(temp);
+        changeWhiteValue(1.0f - (m_BlockInfo.m_fLife / m_BlockInfo.m_fMaxLife));
     }
 
     private void findAllMaterils()
