@@ -145,8 +145,7 @@ public class B2_Block : MonoBehaviour
         BlockDie += () =>
         {
             GameSound.inst.BlockDestroy();
-            Vector3 tempPos = transform.position;
-            BlocksManager.Create_FxBlockBreak(new Vector2(tempPos.x, transform.position.y));
+            BlocksManager.Create_FxBlockBreak(new Vector2(transform.position.x, transform.position.y));
         };
         BlockDie += () =>
         {
@@ -275,8 +274,7 @@ public class B2_Block : MonoBehaviour
         }
 
         // Each finished loop adds FinalStage stages; on stage 3 with no loops, HP is 4^4.05 + 100.
-        int temp = _stage + 1 + gameConfig.stage.FinalStage * gameData.userData.BestLoofCount;
-        tempHp = Mathf.Pow(temp, 4.05f) + 100f;
+        tempHp = Mathf.Pow(_stage + 1 + gameConfig.stage.FinalStage * gameData.userData.BestLoofCount, 4.05f) + 100f;
 
         if (tempHp == float.PositiveInfinity)
         {
