@@ -79,8 +79,7 @@ public class Rocket : Weapon
     {
         // Shots are spread evenly: the numerator is divided by the uncapped shot count for this
         // level.
-        float i_return = gameConfig.weapon.rocket.rocketShootTermMumerator / ((float)gameConfig.weapon.rocket.basicShootCount + (((float)_iLevel - 1) * (float)gameConfig.weapon.rocket.shootCountRiseTerm) );
-        return i_return;
+        return gameConfig.weapon.rocket.rocketShootTermMumerator / ((float)gameConfig.weapon.rocket.basicShootCount + (((float)_iLevel - 1) * (float)gameConfig.weapon.rocket.shootCountRiseTerm) );
     }
 
     public static int ResizeTotalCount(int _iLevel)
