@@ -180,7 +180,7 @@ public class BallsManager : MonoBehaviour
 
         if (_ball.GSBallPhy.GCRTAccell != null)
         {
-            _go = gameGlobal.objectPool.getObject(gameGlobal.gameRes.Fx_Particle[7], Vector3.zero, true);
+            _go = gameGlobal.objectPool.getObject(gameGlobal.gameRes.Fx_Particle[(int)GameRes.fx.BallAcell], Vector3.zero, true);
 
             switch (_ball.tag)
             {

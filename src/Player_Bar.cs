@@ -329,7 +329,7 @@ public class Player_Bar : MonoBehaviour
                     _playerBar.transform.position.x + (collision.transform.position.x -
                     _playerBar.transform.position.x), _playerBar.transform.position.y +
                     _playerBar.m_PlayerInfo.m_fCollHeight);
-                    gameGlobal.objectPool.getObject(gameGlobal.gameRes.Fx_Particle[2], new Vector3(
+                    gameGlobal.objectPool.getObject(gameGlobal.gameRes.Fx_Particle[(int)GameRes.fx.BarTouched], new Vector3(
                     fx_ParticlePos.x, fx_ParticlePos.y, 0), Quaternion.Euler(new Vector3(0f, 180f, 0f)), true);
                 }
                 else
@@ -338,7 +338,7 @@ public class Player_Bar : MonoBehaviour
                     _playerBar.transform.position.x - (_playerBar.transform.position.x
                     - collision.transform.position.x), _playerBar.transform.position.y +
                     _playerBar.m_PlayerInfo.m_fCollHeight);
-                    gameGlobal.objectPool.getObject(gameGlobal.gameRes.Fx_Particle[2], new Vector3(
+                    gameGlobal.objectPool.getObject(gameGlobal.gameRes.Fx_Particle[(int)GameRes.fx.BarTouched], new Vector3(
                     fx_ParticlePos.x, fx_ParticlePos.y, 0), Quaternion.Euler(new Vector3(0f, 0, 0f)), true);
                 }
             }

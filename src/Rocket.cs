@@ -123,7 +123,7 @@ public class Rocket : Weapon
         float _waitLookTarget = 0;
         float _power = gameGlobal.weaponManager.Roc_FirstforcePower;
         // The flare comes from the pool for each shot and is released in Dead.
-        m_FXflare = gameGlobal.objectPool.getObject(gameGlobal.gameRes.Fx_Particle[6], new Vector3(transform.position.x, transform.position.y, 0), true);
+        m_FXflare = gameGlobal.objectPool.getObject(gameGlobal.gameRes.Fx_Particle[(int)GameRes.fx.RocketFlare], new Vector3(transform.position.x, transform.position.y, 0), true);
         for (int i = 0; i < m_FXflare.transform.childCount; ++i)
         {
             if (m_FXflare.transform.GetChild(i).name == "p1")
@@ -198,7 +198,7 @@ public class Rocket : Weapon
             if (gameGlobal.weaponManager.Roc_useFXtrail && _fFxTime >= gameGlobal.weaponManager.Roc_FXtrailTime)
             {
                 _fFxTime = 0;
-                gameGlobal.objectPool.getObject(gameGlobal.gameRes.Fx_Particle[3], new Vector3(transform.position.x, transform.position.y, 0), true);
+                gameGlobal.objectPool.getObject(gameGlobal.gameRes.Fx_Particle[(int)GameRes.fx.RocketTrail], new Vector3(transform.position.x, transform.position.y, 0), true);
             }
             // Steps at the physics rate, so force and rotation stay in sync with Rigidbody2D.
             yield return new WaitForFixedUpdate();
