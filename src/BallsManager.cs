@@ -106,7 +106,7 @@ public class BallsManager : MonoBehaviour
         for (int i = 0; i < _iCount; ++i)
         {
             GameObject _Ball = gameGlobal.objectPool.getObject(gameGlobal.gameRes.PL_SBall, Vector3.one, true);
-            _Ball.GetComponent<SubBall>().StartShootBall((Vector3)new Vector2(tempDirX, 1.0f));
+            _Ball.GetComponent<SubBall>().StartShootBall(new Vector2(tempDirX, 1.0f));
             // The launch directions are spread across x from -1 toward +1; with 4 balls, x is -1,
             // -0.5, 0 and 0.5.
             tempDirX += 2.0f / _iCount;

@@ -173,7 +173,7 @@ public class Lazer : Weapon
 					}
 				}
 
-				if (_firstRayCast.collider != (Collider2D)null) {
+				if (_firstRayCast.collider != null) {
 					// Scales the distance to the stopping block into sprite units: the fraction of
 					// wholeStageSizeY times maxSize.
 					SPR_beam.size = new Vector2 (1, ((_firstRayCast.point.y - transform.position.y) / (gameConfig.stage.wholeStageSizeY))*gameConfig.weapon.lazer.maxSize);
@@ -204,7 +204,7 @@ public class Lazer : Weapon
 				RaycastHit2D _cRH = AppTools.RayHit2D (_startPos, Vector2.up,
 						                 (_lazerHeight),
 						                 1 << 10);
-				if (_cRH.collider != (Collider2D)null) {
+				if (_cRH.collider != null) {
 					SPR_beam.size = new Vector2 (1, ((_cRH.point.y - transform.position.y) / (gameConfig.stage.wholeStageSizeY))*gameConfig.weapon.lazer.maxSize);
 					SPR_beamFX.size = new Vector2 (SPR_beamFX.size.x, SPR_beam.size.y + beamFX_plusYsize);
 					m_BXC2D.offset = new Vector2 (0, _cRH.point.y - transform.position.y);
