@@ -141,17 +141,17 @@ public class B2_CoinNotation
             //找到最大的字串
             for (int i = _tempChar.Length - 1; i >= 0; i--)
             {
-                int _a = 0, _b = 0;
-                int.TryParse(_strOri1[i] + "", out _a);
-                int.TryParse(_strOri2[i] + "", out _b);
+                int _iDigit1 = 0, _iDigit2 = 0;
+                int.TryParse(_strOri1[i] + "", out _iDigit1);
+                int.TryParse(_strOri2[i] + "", out _iDigit2);
 
-                if (_a > _b)
+                if (_iDigit1 > _iDigit2)
                 {
                     _strCheckLoop1 = _strOri1;
                     _strCheckLoop2 = _strOri2;
                     break;
                 }
-                else if (_a < _b)
+                else if (_iDigit1 < _iDigit2)
                 {
                     _strCheckLoop1 = _strOri2;
                     _strCheckLoop2 = _strOri1;
