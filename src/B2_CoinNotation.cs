@@ -377,9 +377,8 @@ public class B2_CoinNotation
             }
         }
 
-        char _convertNotationEx = _strOri[0];
         //num正常顯示的值
-        _convertNum = _convertNotationEx.ToString();
+        _convertNum = _strOri[0].ToString();
         for (int i = 0; i < _remain; i++)
         {
             _convertNum += _strOri[i + 1];
