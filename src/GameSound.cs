@@ -370,10 +370,7 @@ public class GameSound : MonoBehaviour
 
 	void playMusic( AudioClip[] aclip_ )
 	{
-		AudioClip 	aclip;
-
-		aclip = aclip_[ Random.Range( 0, aclip_.Length ) ];
-		playMusic( aclip );
+		playMusic( aclip_[ Random.Range( 0, aclip_.Length ) ] );
 	}
 
 	public void stopMusic()
