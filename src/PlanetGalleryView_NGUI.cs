@@ -193,8 +193,7 @@ public class PlanetGalleryView_NGUI : MonoBehaviour
 				_go.transform.localPosition = new Vector3(_go.transform.localPosition.x, -38, _go.transform.localPosition.z);
             }
 
-			bool comp_scrollview = (_go.GetComponent<UIDragScrollView>() == null);
-			if (comp_scrollview)
+			if (_go.GetComponent<UIDragScrollView>() == null)
 			{
 				//	if not this parts => die !!!
 				_go.AddComponent<UIDragScrollView>();
