@@ -103,7 +103,7 @@ public class UGUI_NumberOptionScrollbarControl : MonoBehaviour
 		}
 		else {
 			// Inverse of the mapping above: min 2, max 12 and num_ 7 give 0.5.
-			sbMain.value = (float)(num_ - minValue) / (maxValue - minValue);
+			sbMain.value = (num_ - minValue) / (maxValue - minValue);
 		}
 
 		string newTargetStr = string.Empty;	// something new ...

@@ -95,7 +95,7 @@ public class UGUI_NumberOptionSliderControl : MonoBehaviour
 		}
 		else {
 			// For example, min 0, max 100 and num_ 25 put the handle at 0.25.
-			sbMain.value = (float)(num_ - minValue) / (maxValue - minValue);
+			sbMain.value = (num_ - minValue) / (maxValue - minValue);
 		}
 
 		string newTargetStr = string.Empty;	// something new ...
