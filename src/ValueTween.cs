@@ -107,7 +107,7 @@ public class ValueTween
 				{
 					// With maxStep 1 the divisor is zero.
 					float valueRatio = (float)step_ / (float)(maxStep - 1);	// 0.0f ~ 1.0f
-					calcValue = fromValue + (float)ValueLength * valueRatio;
+					calcValue = fromValue + ValueLength * valueRatio;
 				} break;
 
 			case VTTweenType.OutCirc:
@@ -115,13 +115,13 @@ public class ValueTween
 					// For example, 0..10, maxStep 5 and step 2 give y = -0.5, and 10 * sqrt(0.75)
 					// ≈ 8.66.
 					float y = (float)step_ / (float)(maxStep - 1) - 1.0f;
-					calcValue = fromValue + (float)ValueLength * Mathf.Sqrt(1.0f - (y * y));
+					calcValue = fromValue + ValueLength * Mathf.Sqrt(1.0f - (y * y));
 				} break;
 
 			case VTTweenType.InCirc:
 				{
 					float st = (float)step_ / (float)(maxStep - 1);	// 0.0f ~ 1.0f
-					calcValue = fromValue + (float)ValueLength * (1.0f - Mathf.Sqrt(1.0f - (st * st)));
+					calcValue = fromValue + ValueLength * (1.0f - Mathf.Sqrt(1.0f - (st * st)));
 				} break;
 
 			case VTTweenType.InCubic:
@@ -129,13 +129,13 @@ public class ValueTween
 					float valueRatio = (float)step_ / (float)(maxStep - 1);	// 0.0f ~ 1.0f
 					// For example, 0..10, maxStep 5 and step 2 give 0.5³ = 0.125, so the result is
 					// 1.25.
-					calcValue = fromValue + (float)ValueLength * (float)Mathf.Pow(valueRatio, 3.0f);
+					calcValue = fromValue + ValueLength * Mathf.Pow(valueRatio, 3.0f);
 				} break;
 				
 			case VTTweenType.SimpleQuad:
 				{
 					float x = (float)step_ / (float)(maxStep - 1);
-					calcValue = fromValue + (float)ValueLength * x * x;
+					calcValue = fromValue + ValueLength * x * x;
 				} break;
 
 			} // end switch
