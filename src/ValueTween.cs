@@ -69,8 +69,7 @@ public class ValueTween
 										 int		maxStep_,
 										 VTTweenType	tweenType_)
 	{
-		ValueTween va = new ValueTween(vFrom_, vTo_, maxStep_, tweenType_);
-		return va;
+		return new ValueTween(vFrom_, vTo_, maxStep_, tweenType_);
 	}
 
 
