@@ -44,7 +44,7 @@ public class UIProgress : MonoBehaviour
             // final width rather than a mid-tween value.
             if (tweenWidth != null && tweenWidth.enabled)
             {
-                m_reachBarWidget.width = (int)tweenWidth.to;
+                m_reachBarWidget.width = tweenWidth.to;
                 tweenWidth.enabled = false;
             }
             if (tweenPos != null && tweenPos.enabled)
@@ -97,7 +97,7 @@ public class UIProgress : MonoBehaviour
             {
                 // Each boss block is split into four steps; e.g. stage 7 with unit 5 gives 2*4=8
                 // steps of total/8.
-                int _iSectionCount = (int)((curStage - 1) / gameConfig.stage.StageBossUnit + 1) * 4;
+                int _iSectionCount = ((curStage - 1) / gameConfig.stage.StageBossUnit + 1) * 4;
 
                 tweenWidth = TweenWidth.Begin(m_reachBarWidget, gameConfig.stage.StageSwitchTime, (m_reachBarWidget.width + (int)m_fTotalWidth / _iSectionCount));
                 // Reads width before the tween has changed it, so this is the same target as the
