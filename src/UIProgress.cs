@@ -84,9 +84,7 @@ public class UIProgress : MonoBehaviour
                 m_section[(curStage - 1) / gameConfig.stage.StageBossUnit + 1].SetActive(true);
                 m_section[(curStage - 1) / gameConfig.stage.StageBossUnit + 1].transform.localPosition = new Vector3(_iLastPosX, 0, 0);
 
-                // Uses a literal 5 rather than StageBossUnit, so spacing matches the new marker
-                // only while StageBossUnit is 5.
-                float _fStepWidth = (m_fTotalWidth / ((curStage - 1) / 5 + 1));
+                float _fStepWidth = (m_fTotalWidth / ((curStage - 1) / gameConfig.stage.StageBossUnit + 1));
                 for (int _i = 0; _i <= (curStage - 1) / gameConfig.stage.StageBossUnit + 1; _i++)
                 {
                     TweenPosition.Begin(m_section[_i], gameConfig.stage.StageSwitchTime, new Vector3(_iFirstPosX + _fStepWidth * _i, 0, 0));
