@@ -158,9 +158,9 @@ public class UIAlphaAni : MonoBehaviour {
         // Assigning onFinished replaces the list; the loop handlers below are added to it.
         if (m_isTweenEndActiveFalse)
         {
-            List<EventDelegate> ABCv = new List<EventDelegate>();
-            ABCv.Add(new EventDelegate(() => { this.gameObject.SetActive(false); }));
-            tween.onFinished = ABCv;
+            List<EventDelegate> deactivateOnFinish = new List<EventDelegate>();
+            deactivateOnFinish.Add(new EventDelegate(() => { this.gameObject.SetActive(false); }));
+            tween.onFinished = deactivateOnFinish;
         }
 
 
