@@ -102,11 +102,11 @@ public class ZKTestScene : MonoBehaviour
     {
         // z is the camera-to-pivot distance, so the point lands on the pivot's depth. For example,
         // a camera at z -10 and a pivot at 0 give 10.
-        Vector3 AA = new Vector3(Input.mousePosition.x,
+        Vector3 clickScreenPos = new Vector3(Input.mousePosition.x,
                          Input.mousePosition.y,
                          pivotZObject.position.z - mainCam3D.transform.position.z);
 
-        return mainCam3D.ScreenToWorldPoint(AA);
+        return mainCam3D.ScreenToWorldPoint(clickScreenPos);
         
     }
 
