@@ -110,9 +110,9 @@ public class WidgetFlareActive_NGUI : MonoBehaviour
             if (!fullSizeWhiteBoard.gameObject.activeSelf)
                 fullSizeWhiteBoard.gameObject.SetActive(true);
 
-            var g_ = fullSizeWhiteBoard.GetComponent<TweenAlpha>();
-            if (g_)
-                g_.SetOnFinished(() => { IsWhiteboardFlashOn = false; });
+            var whiteboardTween_ = fullSizeWhiteBoard.GetComponent<TweenAlpha>();
+            if (whiteboardTween_)
+                whiteboardTween_.SetOnFinished(() => { IsWhiteboardFlashOn = false; });
         }
 
         callMeWhenFinish = null;
