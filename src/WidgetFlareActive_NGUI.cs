@@ -153,12 +153,12 @@ public class WidgetFlareActive_NGUI : MonoBehaviour
 
             if (fullSizeWhiteBoard != null)
             {
-                var _wGold = fullSizeWhiteBoard.GetComponent<TweenAlpha>();
-                if (IsWhiteboardFlashOn == false && _wGold)
+                var _whiteboardTween = fullSizeWhiteBoard.GetComponent<TweenAlpha>();
+                if (IsWhiteboardFlashOn == false && _whiteboardTween)
                 {
-                    _wGold.ResetToBeginning();
+                    _whiteboardTween.ResetToBeginning();
                     IsWhiteboardFlashOn = true;
-                    _wGold.PlayForward();
+                    _whiteboardTween.PlayForward();
                 }
             }
         });
