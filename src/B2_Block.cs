@@ -282,8 +282,7 @@ public class B2_Block : MonoBehaviour
             return tempHp;
         }
 
-        // The check here uses a fixed 5, while the score uses StageBossUnit.
-        if (_stage % 5 == 0)   // Boss every 5 stage ==> x times
+        if (_stage % gameConfig.stage.StageBossUnit == 0)   // Boss every 5 stage ==> x times
         {
             tempHp *= gameConfig.block.bossBigMuliy;
         }

@@ -63,7 +63,7 @@ public class Caculator
 
             // On a stage that is a multiple of 5, the two stages before it are used for the
             // current and previous block HP.
-            if (gameData.userData.reachStage % 5 == 0)
+            if (gameData.userData.reachStage % gameConfig.stage.StageBossUnit == 0)
             {
                 blockHp = B2_Block.ResizeBlockHp(gameData.userData.reachStage - 1);
                 preBlockHp = B2_Block.ResizeBlockHp(gameData.userData.reachStage - 2);
@@ -74,7 +74,7 @@ public class Caculator
                 blockHp = B2_Block.ResizeBlockHp(gameData.userData.reachStage);
 
                 // A previous stage that is a multiple of 5 is skipped, so 6 compares with 4.
-                if (gameData.userData.reachStage == 1 || (gameData.userData.reachStage - 1) % 5 != 0)
+                if (gameData.userData.reachStage == 1 || (gameData.userData.reachStage - 1) % gameConfig.stage.StageBossUnit != 0)
                 {
                     preBlockHp = B2_Block.ResizeBlockHp(gameData.userData.reachStage - 1);
                 }
