@@ -316,7 +316,6 @@ public class PopUpManager : MonoBehaviour
                     }
 
 
-                    // eatItem is dereferenced here before the null check at 293.
                     Item.ItemInfo testItemInfo = eatItem.GItemInfo;
                     switch (testItemInfo.m_Type)
                     {
