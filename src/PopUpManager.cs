@@ -316,8 +316,7 @@ public class PopUpManager : MonoBehaviour
                     }
 
 
-                    Item.ItemInfo testItemInfo = eatItem.GItemInfo;
-                    switch (testItemInfo.m_Type)
+                    switch (eatItem.GItemInfo.m_Type)
                     {
                         case Item.ItemType.MACHINEGUN:
                             // The reinforced stats are computed for player weapon level + rolled
