@@ -291,22 +291,22 @@ public class PopUpManager : MonoBehaviour
                     
 
                     int itemLevel = 5;
-                    float rand1 = UnityEngine.Random.Range(0f, 1f);
+                    float randLevel = UnityEngine.Random.Range(0f, 1f);
                     // Level odds: level 5 5%, level 4 10%, level 3 12.5%, level 2 32.5%, level 1
                     // 40%. The boundaries are 0.05, 0.15, 0.275 and 0.6.
-                    if (rand1 <= 0.05f)
+                    if (randLevel <= 0.05f)
                     {
                         itemLevel = 5;
                     }
-                    else if (rand1 > 0.05f && rand1 <= 0.15f)
+                    else if (randLevel > 0.05f && randLevel <= 0.15f)
                     {
                         itemLevel = 4;
                     }
-                    else if (rand1 > 0.15f && rand1 <= 0.275f)
+                    else if (randLevel > 0.15f && randLevel <= 0.275f)
                     {
                         itemLevel = 3;
                     }
-                    else if (rand1 > 0.275f && rand1 <= 0.6f)
+                    else if (randLevel > 0.275f && randLevel <= 0.6f)
                     {
                         itemLevel = 2;
                     }
