@@ -845,14 +845,14 @@ public class PopUpManager : MonoBehaviour
             }
 
             Transform frame1 = PopUpReservation.transform.Find("frame1");
-            EventDelegate SawScore = new EventDelegate(() =>
+            EventDelegate ExitPopUpReservation = new EventDelegate(() =>
             {
                 GameSound.inst.ButtonClick();
                 PopUpReservation.SetActive(false);
 
             });
-            PopUpReservation.transform.Find("BTN_Close").GetComponent<UIButton>().onClick.Add(SawScore);
-            PopUpReservation.transform.Find("BTN_bkg").GetComponent<UIButton>().onClick.Add(SawScore);
+            PopUpReservation.transform.Find("BTN_Close").GetComponent<UIButton>().onClick.Add(ExitPopUpReservation);
+            PopUpReservation.transform.Find("BTN_bkg").GetComponent<UIButton>().onClick.Add(ExitPopUpReservation);
 
             gameFlow.goToShop += () =>
             {
