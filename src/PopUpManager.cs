@@ -897,14 +897,14 @@ public class PopUpManager : MonoBehaviour
             }
 
             Transform frame1 = PopUpNotConnected.transform.Find("frame1");
-            EventDelegate SawScore = new EventDelegate(() =>
+            EventDelegate ExitPopUpNotConnected = new EventDelegate(() =>
             {
                 GameSound.inst.ButtonClick();
                 PopUpNotConnected.SetActive(false);
 
             });
-            frame1.Find("BTN_ok").GetComponent<UIButton>().onClick.Add(SawScore);
-            PopUpNotConnected.transform.Find("BTN_bkg").GetComponent<UIButton>().onClick.Add(SawScore);
+            frame1.Find("BTN_ok").GetComponent<UIButton>().onClick.Add(ExitPopUpNotConnected);
+            PopUpNotConnected.transform.Find("BTN_bkg").GetComponent<UIButton>().onClick.Add(ExitPopUpNotConnected);
 
             PopUpNotConnected.SetActive(false);
         });
