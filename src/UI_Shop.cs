@@ -1317,7 +1317,7 @@ public class UI_Shop : MonoBehaviour
         else
         {
             if (_box.transform.Find("frame2").Find("text").GetComponent<UILabel>().enabled)
-                _box.transform.Find("frame2").Find("text").GetComponent<UILabel>().text = gameData.shopDt.rocketItemUnlockAdverCount + "/" + 10;
+                _box.transform.Find("frame2").Find("text").GetComponent<UILabel>().text = gameData.shopDt.rocketItemUnlockAdverCount + "/" + gameConfig.ShopData.rocketUnlockAdverCount;
         }
     }
 
@@ -1450,7 +1450,7 @@ public class UI_Shop : MonoBehaviour
         else
         { 
             if (_box.transform.Find("frame2").Find("text").GetComponent<UILabel>().enabled)
-                _box.transform.Find("frame2").Find("text").GetComponent<UILabel>().text = gameData.shopDt.machineItemUnlockAdverCount + "/" + 5;
+                _box.transform.Find("frame2").Find("text").GetComponent<UILabel>().text = gameData.shopDt.machineItemUnlockAdverCount + "/" + gameConfig.ShopData.macineUnlockAdverCount;
         }
     }
 
@@ -1548,7 +1548,7 @@ public class UI_Shop : MonoBehaviour
         else
         {
             if (_box.transform.Find("frame2").Find("text").GetComponent<UILabel>().enabled)
-                _box.transform.Find("frame2").Find("text").GetComponent<UILabel>().text = gameData.shopDt.lazerItemUnlockAdverCount + "/" + 20;
+                _box.transform.Find("frame2").Find("text").GetComponent<UILabel>().text = gameData.shopDt.lazerItemUnlockAdverCount + "/" + gameConfig.ShopData.lazerUnlockAdverCount;
         }
     }
 
