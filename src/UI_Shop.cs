@@ -1625,7 +1625,7 @@ public class UI_Shop : MonoBehaviour
         {
             _ItemBox.transform.Find("frame2").Find("text").GetComponent<UILabel>().text = _ItemBox.speci1Info.frame2Text + B2_CoinNotation.ConvetNotationChange(gameData.coinDt.randomBoxCost.ToString());
         }
-        _ItemBox.transform.Find("frame3").Find("text").GetComponent<UILabel>().text = gameData.shopDt.ranItemAdverCount + "/" + 10;
+        _ItemBox.transform.Find("frame3").Find("text").GetComponent<UILabel>().text = gameData.shopDt.ranItemAdverCount + "/" + gameConfig.ShopData.ranItemAdverCount_Day;
 
         if( _InvenBox != null )
         {
