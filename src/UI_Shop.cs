@@ -1053,13 +1053,10 @@ public class UI_Shop : MonoBehaviour
     {
         double require = gameConfig.cost.rocketReinBasic;
 
-        float fTemp = 0.0f;
-
         for (int i = 1; i < gameData.playerLeveldt.rocketLevel; ++i)
         {
-            fTemp = gameConfig.cost.rocketReinPerLevelMu1;
             // The running cost stays in double, as in the machine and laser formulas.
-            require = require * fTemp + gameConfig.cost.rocketReinPerLevelPl + ((i + 1) / gameConfig.cost.rocketReinTerm * gameConfig.cost.rocketReinPerTerm);
+            require = require * gameConfig.cost.rocketReinPerLevelMu1 + gameConfig.cost.rocketReinPerLevelPl + ((i + 1) / gameConfig.cost.rocketReinTerm * gameConfig.cost.rocketReinPerTerm);
 
             if (require == float.PositiveInfinity)
             {
@@ -1075,12 +1072,9 @@ public class UI_Shop : MonoBehaviour
     {
         double require = gameConfig.cost.machineReinBasic;
 
-        float fTemp = 0.0f;
-
         for (int i = 1; i < gameData.playerLeveldt.machineGunLevel; ++i)
         {
-            fTemp = gameConfig.cost.machineReinPerLevelMu1;
-            require = require * fTemp + gameConfig.cost.machineReinPerLevelPl + ((i + 1) / gameConfig.cost.machineReinTerm * gameConfig.cost.machineReinPerTerm);
+            require = require * gameConfig.cost.machineReinPerLevelMu1 + gameConfig.cost.machineReinPerLevelPl + ((i + 1) / gameConfig.cost.machineReinTerm * gameConfig.cost.machineReinPerTerm);
 
             if (require == float.PositiveInfinity)
             {
@@ -1096,11 +1090,9 @@ public class UI_Shop : MonoBehaviour
     {
         double require = gameConfig.cost.lazerReinBasic;
 
-        float fTemp = 0.0f;
         for (int i = 1; i < gameData.playerLeveldt.lazerLevel; ++i)
         {
-            fTemp = gameConfig.cost.lazerReinPerLevelMu1;
-            require = require * fTemp + gameConfig.cost.lazerReinPerLevelPl + ((i + 1) / gameConfig.cost.lazerReinTerm * gameConfig.cost.lazerReinPerTerm);
+            require = require * gameConfig.cost.lazerReinPerLevelMu1 + gameConfig.cost.lazerReinPerLevelPl + ((i + 1) / gameConfig.cost.lazerReinTerm * gameConfig.cost.lazerReinPerTerm);
 
             if (require == float.PositiveInfinity)
             {
