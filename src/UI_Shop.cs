@@ -606,8 +606,8 @@ public class UI_Shop : MonoBehaviour
         AppTools.NGUI_Button.makeParam(itemMachineBox, typeof(ShopListBoxTemplet))};
 
         EventDelegate _onLevelUp = AppTools.NGUI_Button.makeEventDele(this, "basicMachineLevelUp", param_machinebox);
-        EventDelegate _mahinebox = AppTools.NGUI_Button.makeEventDele(this, "machineListBoxRenewal", param_machinebox);
-        SetInfoListBox(itemMachineBox, "skill_icon_02", "MachineGun_name", "coin_01_2", string.Empty, "icon_01", string.Empty, new EventDelegate[] { _onLevelUp, _mahinebox }
+        EventDelegate _boxRenewal = AppTools.NGUI_Button.makeEventDele(this, "machineListBoxRenewal", param_machinebox);
+        SetInfoListBox(itemMachineBox, "skill_icon_02", "MachineGun_name", "coin_01_2", string.Empty, "icon_01", string.Empty, new EventDelegate[] { _onLevelUp, _boxRenewal }
             , null, "icon_02", string.Empty, "icon_03", string.Empty , null, null, null, false, "MachineGun_Unlock", "Unlock_Waring" , "button_gold_02");
 
         // The last argument to CheckUnlock differs per weapon: 6, 11 and 16. These handlers re-run
@@ -623,8 +623,8 @@ public class UI_Shop : MonoBehaviour
         AppTools.NGUI_Button.makeParam(itemRocketBox, typeof(ShopListBoxTemplet))};
 
         _onLevelUp = AppTools.NGUI_Button.makeEventDele(this, "basicRocketLevelUp", param_rocketbox);
-        _mahinebox = AppTools.NGUI_Button.makeEventDele(this, "RocketListBoxRenewal", param_rocketbox);
-        SetInfoListBox(itemRocketBox, "skill_icon_03", "Missile_name", "coin_01_2", string.Empty, "icon_01", string.Empty, new EventDelegate[] { _onLevelUp, _mahinebox }
+        _boxRenewal = AppTools.NGUI_Button.makeEventDele(this, "RocketListBoxRenewal", param_rocketbox);
+        SetInfoListBox(itemRocketBox, "skill_icon_03", "Missile_name", "coin_01_2", string.Empty, "icon_01", string.Empty, new EventDelegate[] { _onLevelUp, _boxRenewal }
             , null, "icon_02", string.Empty, "icon_03", string.Empty, null, null, null, false, "Missile_Unlock", "Unlock_Waring", "button_gold_02");
 
         uiReact.goToShop += () => { ShopListBoxTemplet.CheckUnlock(itemRocketBox, (gameData.userData.itemUnLock & gameData.UserData.ItemUnLock.Rocket) != 0 ? true : false, 11); };
@@ -638,8 +638,8 @@ public class UI_Shop : MonoBehaviour
         AppTools.NGUI_Button.makeParam(itemLazerBox, typeof(ShopListBoxTemplet))};
 
         _onLevelUp = AppTools.NGUI_Button.makeEventDele(this, "basicLazerLevelUp", param_lazerbox);
-        _mahinebox = AppTools.NGUI_Button.makeEventDele(this, "lazerListBoxRenewal", param_lazerbox);
-        SetInfoListBox(itemLazerBox, "skill_icon_04", "Laser_name", "coin_01_2", string.Empty, "icon_01", string.Empty, new EventDelegate[] { _onLevelUp, _mahinebox }
+        _boxRenewal = AppTools.NGUI_Button.makeEventDele(this, "lazerListBoxRenewal", param_lazerbox);
+        SetInfoListBox(itemLazerBox, "skill_icon_04", "Laser_name", "coin_01_2", string.Empty, "icon_01", string.Empty, new EventDelegate[] { _onLevelUp, _boxRenewal }
             ,null, "icon_02", string.Empty, "icon_03", string.Empty, null, null, null, false, "Laser_Unlock", "Unlock_Waring", "button_gold_02");
 
         uiReact.goToShop += () => { ShopListBoxTemplet.CheckUnlock(itemLazerBox, (gameData.userData.itemUnLock & gameData.UserData.ItemUnLock.Lazer) != 0 ? true : false, 16); };
