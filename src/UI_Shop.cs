@@ -464,9 +464,9 @@ public class UI_Shop : MonoBehaviour
         AppTools.NGUI_Button.makeParam(ballDmgBox, typeof(ShopListBoxTemplet)),};
 
         EventDelegate _onLevelUp = AppTools.NGUI_Button.makeEventDele(this, "basicBallDmgLevelUp");
-        EventDelegate _ballBoxRenewal = AppTools.NGUI_Button.makeEventDele(this, "ballDmgListBoxRenewal", param_ballBox);
+        EventDelegate _boxRenewal = AppTools.NGUI_Button.makeEventDele(this, "ballDmgListBoxRenewal", param_ballBox);
 
-        SetInfoListBox(ballDmgBox, "item_icon_01", "Ball_name", "coin_01_2", string.Empty, "icon_01", string.Empty, new EventDelegate[] { _onLevelUp, _ballBoxRenewal },
+        SetInfoListBox(ballDmgBox, "item_icon_01", "Ball_name", "coin_01_2", string.Empty, "icon_01", string.Empty, new EventDelegate[] { _onLevelUp, _boxRenewal },
             null, "icon_04", string.Empty);
 
         //=============================================================================================================================
@@ -477,9 +477,9 @@ public class UI_Shop : MonoBehaviour
         AppTools.NGUI_Button.makeParam(ballCountBox, typeof(ShopListBoxTemplet)),};
 
         _onLevelUp = AppTools.NGUI_Button.makeEventDele(this, "basicBallCountLevelUp");
-        _ballBoxRenewal = AppTools.NGUI_Button.makeEventDele(this, "ballCountListBoxRenewal", param_ballCountBox);
+        _boxRenewal = AppTools.NGUI_Button.makeEventDele(this, "ballCountListBoxRenewal", param_ballCountBox);
 
-        SetInfoListBox(ballCountBox, "item_icon_02", "SubBall_name", "coin_01_2", string.Empty, "icon_05", string.Empty, new EventDelegate[] { _onLevelUp, _ballBoxRenewal }
+        SetInfoListBox(ballCountBox, "item_icon_02", "SubBall_name", "coin_01_2", string.Empty, "icon_05", string.Empty, new EventDelegate[] { _onLevelUp, _boxRenewal }
             );
 
 
@@ -491,9 +491,9 @@ public class UI_Shop : MonoBehaviour
         AppTools.NGUI_Button.makeParam(barBox, typeof(ShopListBoxTemplet)),};
 
         _onLevelUp = AppTools.NGUI_Button.makeEventDele(this, "basicBarLevelUp");
-        _ballBoxRenewal = AppTools.NGUI_Button.makeEventDele(this, "barListBoxRenewal", param_barBox);
+        _boxRenewal = AppTools.NGUI_Button.makeEventDele(this, "barListBoxRenewal", param_barBox);
 
-        SetInfoListBox(barBox, "item_icon_03", "PlayerBar_name", "coin_01_2", string.Empty, "icon_04", string.Empty, new EventDelegate[] { _onLevelUp, _ballBoxRenewal }
+        SetInfoListBox(barBox, "item_icon_03", "PlayerBar_name", "coin_01_2", string.Empty, "icon_04", string.Empty, new EventDelegate[] { _onLevelUp, _boxRenewal }
             );
 
 
@@ -505,8 +505,8 @@ public class UI_Shop : MonoBehaviour
         AppTools.NGUI_Button.makeParam(miniGunBox, typeof(ShopListBoxTemplet)),};
 
         _onLevelUp = AppTools.NGUI_Button.makeEventDele(this, "basicMinigunLevelUp");
-        _ballBoxRenewal = AppTools.NGUI_Button.makeEventDele(this, "miniGunListBoxRenewal", param_miniGun);
-        SetInfoListBox(miniGunBox, "item_icon_04", "MiniGun_name", "coin_01_2", string.Empty, "icon_01", string.Empty, new EventDelegate[] { _onLevelUp, _ballBoxRenewal }
+        _boxRenewal = AppTools.NGUI_Button.makeEventDele(this, "miniGunListBoxRenewal", param_miniGun);
+        SetInfoListBox(miniGunBox, "item_icon_04", "MiniGun_name", "coin_01_2", string.Empty, "icon_01", string.Empty, new EventDelegate[] { _onLevelUp, _boxRenewal }
             ).SetInitCallFuc(()=> {
 
                 // Resets the scroll only once the upgrade list is actually active. Resetting an
