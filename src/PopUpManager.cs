@@ -1179,7 +1179,7 @@ public class PopUpManager : MonoBehaviour
         }
         // Each call adds these handlers again. This is harmless only because closing destroys the
         // object, and the next call creates a new one.
-        EventDelegate SawReward = new EventDelegate(() =>
+        EventDelegate ExitShowRectAD = new EventDelegate(() =>
         {
             AD_Handler_for_LANNEZO.inst.hideRectAD();
             GameObject destoryShowRectAD = ShowRectAD;
@@ -1187,8 +1187,8 @@ public class PopUpManager : MonoBehaviour
             Destroy(destoryShowRectAD);
         });
 
-        ShowRectAD.transform.Find("BTN_bkg").GetComponent<UIButton>().onClick.Add(SawReward);
-        ShowRectAD.transform.Find("BTN_close").GetComponent<UIButton>().onClick.Add(SawReward);
+        ShowRectAD.transform.Find("BTN_bkg").GetComponent<UIButton>().onClick.Add(ExitShowRectAD);
+        ShowRectAD.transform.Find("BTN_close").GetComponent<UIButton>().onClick.Add(ExitShowRectAD);
         GameSound.inst.PopupWindow();
         AD_Handler_for_LANNEZO.inst.showRectAD();
         ShowRectAD.SetActive(true);
