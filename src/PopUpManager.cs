@@ -315,7 +315,7 @@ public class PopUpManager : MonoBehaviour
                         itemLevel = 1;
                     }
 
-
+                    // eatItem is dereferenced here before its null check below.
                     switch (eatItem.GItemInfo.m_Type)
                     {
                         case Item.ItemType.MACHINEGUN:
